@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AnimExit : MonoBehaviour
+{
+    public void OnAnimEnd()
+    {
+        this.gameObject.SetActive(false);
+    }
+}

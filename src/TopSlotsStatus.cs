@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+using Settings;
+
+[System.Serializable]
+public class TopSlotsStatus
+{
+    public Goods goodName;
+    /// <summary>
+    /// Slots start locked unless serialized data sets otherwise.
+    /// </summary>
+    public bool locked = true;
+}
