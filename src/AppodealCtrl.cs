@@ -44,7 +44,7 @@ public class AppodealCtrl : MonoBehaviour, IRewardedVideoAdListener, IInterstiti
 		bool gdprAßccepted = false;
 
 		// gdpr not yet considered && show permission dialog for real.
-		if (GameCtrl.instance.data.gdprChoice == Settings.GDPRChoices.UNSET) {
+		if (GameCtrl.instance.data.gdprChoice == Settings.GDPRChoices.NOT_SELECTED) {
 			GameCtrl.instance.gdprConsentCtrl.Show();
 			return;
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using OneLineSpline.Scripts.Utilities;
 
 [Serializable]
 public class DataCtrl {

@@ -8,6 +8,9 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
+public delegate void FunctionToCallDelegateVoid();
+public delegate float FunctionToCallDelegateFloat();
+
 public class GameCtrl : MonoBehaviour {
     
     public bool autoSaveDataOnServer = false;
@@ -245,7 +248,7 @@ public class GameCtrl : MonoBehaviour {
         SoundsCtrl.instance.SetVolume(data.playerSettings.sounds);
         SoundsCtrl.instance.PlayBeginSound();
         // The consent panel is removed for good once a choice is stored.
-        if (data.gdprChoice != DataCtrl.GDPRChoice.NotSet) {
+        if (data.gdprChoice != Settings.GDPRChoices.NOT_SELECTED) {
             Destroy(gdprConsentCtrl.gameObject);
         }
 
@@ -567,11 +570,11 @@ public class GameCtrl : MonoBehaviour {
 
         GoodSO _good = data.GetGoodSO(data.GetGoodIdByName(_name.ToString()));
 
-        if (_good.need1 != Settings.Goods.Money) {
+        if (_good.need1 != Settings.Goods.None) {
             GetRequirements(_good.need1, _value * _good.value1);
             _continue = true;
         }
-        if (_good.need2 != Settings.Goods.Money) {
+        if (_good.need2 != Settings.Goods.None) {
             GetRequirements(_good.need2, _value * _good.value2);
             _continue = true;
         }
@@ -980,12 +983,10 @@ public class GameCtrl : MonoBehaviour {
         return true;
     }
 
-    public delegate void FunctionToCallDelegateVoid();
     public void RunAnotherFunctionHandlerVoid(FunctionToCallDelegateVoid function) {
         function();
     }
 
-    public delegate float FunctionToCallDelegateFloat();
     public float RunAnotherFunctionHandlerFloat(FunctionToCallDelegateFloat function) {
         return function();
     }

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Settings;
+using static Settings;
 
 public class GameManager : MonoBehaviour
 {

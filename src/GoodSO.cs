@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// One asset per good; need1/value1 and need2/value2 pair an ingredient with the amount required,
-/// and Settings.Goods.none means no ingredient.
+/// and Settings.Goods.None means no ingredient.
 /// </summary>
 [CreateAssetMenu(fileName = "Good", menuName = "Good_")]
 public class GoodSO : ScriptableObject

@@ -111,7 +111,7 @@ public class GoodsDetailsCtrl : MonoBehaviour
         {
             GoodSO need;
             int goodCount;
-            if (good.need1 != Settings.Goods.none)
+            if (good.need1 != Settings.Goods.None)
             {
                 need = data.GetGoodSO(data.GetGoodIdByName(good.need1.ToString()));
                 goodCount = data.GetGoodCount(data.GetGoodIdByName(need.name.ToString()));
@@ -129,7 +129,7 @@ public class GoodsDetailsCtrl : MonoBehaviour
 
             // The second ingredient does not change the height, so a good with need2 but no need1
             // stays at half height.
-            if (good.need2 != Settings.Goods.none)
+            if (good.need2 != Settings.Goods.None)
             {
                 need = data.GetGoodSO(data.GetGoodIdByName(good.need2.ToString()));
                 goodCount = data.GetGoodCount(data.GetGoodIdByName(need.name.ToString()));

@@ -595,7 +595,7 @@ public class IndustryBuildingCtrl : MonoBehaviour
 
             // The build button appears only once the linked production or landmark building is
             // revealed. Other link types leave those items untouched.
-            if (buildingSO.linkBuilding == Settings.BuildingTypes.ProductionBuildings)
+            if (buildingSO.linkBuilding == Settings.BuildingTypes.Production)
             {
                 //if first site is not build - show lock
                 if (!data.buildingsProduction[buildingSO.linkId].revealed)
@@ -874,7 +874,7 @@ public class IndustryBuildingCtrl : MonoBehaviour
         ShowBottomItems("before_build");
         image.sprite = sprite_crane;
 
-        if (buildingSO.linkBuilding == Settings.BuildingTypes.ProductionBuildings)
+        if (buildingSO.linkBuilding == Settings.BuildingTypes.Production)
         {
             txt_requirement.text = "Requires" + " <#ff5a36>" + GF.instance.RemoveSpaces(data.buildingsProduction[buildingSO.linkId].name.ToString()) + "</color>";
         }
@@ -1075,7 +1075,7 @@ public class IndustryBuildingCtrl : MonoBehaviour
 
         if (GameCtrl.instance.HaveEnoughGoods(dataBuilding.needs))
         {
-            if (buildingSO.linkBuilding == Settings.BuildingTypes.ProductionBuildings)
+            if (buildingSO.linkBuilding == Settings.BuildingTypes.Production)
             {
                 btn_details.GetComponent<Image>().sprite = btn_details_ready;
             }
@@ -1086,7 +1086,7 @@ public class IndustryBuildingCtrl : MonoBehaviour
         }
         else
         {
-            if (buildingSO.linkBuilding == Settings.BuildingTypes.ProductionBuildings)
+            if (buildingSO.linkBuilding == Settings.BuildingTypes.Production)
             {
                 btn_details.GetComponent<Image>().sprite = btn_details_not_ready;
             }

@@ -70,7 +70,7 @@ public class PanelUnlockedBuildings : MonoBehaviour
         for (int i = 0; i < ScriptableObjects.instance.buildingsResidency.Length; i++)
         {
             if (_productionBuilding.name == ScriptableObjects.instance.buildingsResidency[i].branch &&
-                ScriptableObjects.instance.buildingsResidency[i].linkBuilding == Settings.BuildingLinkTypes.ProductionBuilding)
+                ScriptableObjects.instance.buildingsResidency[i].linkBuilding == Settings.BuildingTypes.Production)
             {
                 rewardedBuildings.Add(new RewardedBuilding
                 {
@@ -84,7 +84,7 @@ public class PanelUnlockedBuildings : MonoBehaviour
         for (int j = 0; j < ScriptableObjects.instance.buildingsIndustry.Length; j++)
         {
             if (_productionBuilding.name == ScriptableObjects.instance.buildingsIndustry[j].branch &&
-                ScriptableObjects.instance.buildingsIndustry[j].linkBuilding == Settings.BuildingLinkTypes.ProductionBuilding)
+                ScriptableObjects.instance.buildingsIndustry[j].linkBuilding == Settings.BuildingTypes.Production)
             {
                 rewardedBuildings.Add(new RewardedBuilding
                 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Settings;
+using static Settings;
 
 /// <summary>
 /// A single quest definition. Only the building enum that matches buildingType is read, and amount

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Settings;
+using static Settings;
 using System;
 
 [Serializable]

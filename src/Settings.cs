@@ -54,7 +54,8 @@ public class Settings
         /// (14 here, 2 there). A cast between the two enums does not carry the meaning over.
         /// </summary>
         Airport,
-        None
+        None,
+        MiniPig
     }
 
     public enum Goods
@@ -277,5 +278,10 @@ public class Settings
         PASSPORT,
         STAR,
         TIME
+    }
+
+    public enum BuildingCategories
+    {
+        production
     }
 }

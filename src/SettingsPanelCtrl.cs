@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Facebook.Unity;
 using UnityEngine;
+using OneLineSpline.Scripts.Utilities;
 using UnityEngine.Networking;
 using UnityEngine.Analytics;
 using Assets.SimpleAndroidNotifications;

@@ -325,12 +325,12 @@ public class SlotCtrl : MonoBehaviour
 	public void UpdateStorage()
 	{
 		// A good without need1 costs nothing, and need2 is only read when need1 is set.
-		if (goodSO.need1 == GoodTypes.None)
+		if (goodSO.need1 == Settings.Goods.None)
 		{
 			return;
 		}
 
-		if (goodSO.need2 == GoodTypes.None)
+		if (goodSO.need2 == Settings.Goods.None)
 		{
 			var need1Id = data.GetGoodIdByName(goodSO.need1.ToString());
 			// Inputs are subtracted with no lower bound, so CanAfford must pass first.
@@ -349,12 +349,12 @@ public class SlotCtrl : MonoBehaviour
 	{
 		allNeeds = new Needs();
 
-		if (goodSO.need1 != GoodTypes.None)
+		if (goodSO.need1 != Settings.Goods.None)
 		{
 			allNeeds.AddNeed(goodSO.need1, goodSO.value1, 0, 0);
 		}
 
-		if (goodSO.need2 != GoodTypes.None)
+		if (goodSO.need2 != Settings.Goods.None)
 		{
 			allNeeds.AddNeed(goodSO.need2, goodSO.value2, 0, 0);
 		}
@@ -364,12 +364,12 @@ public class SlotCtrl : MonoBehaviour
 
 	public bool CanAfford()
 	{
-		if (goodSO.need1 == GoodTypes.None)
+		if (goodSO.need1 == Settings.Goods.None)
 		{
 			return true;
 		}
 
-		if (goodSO.need2 == GoodTypes.None)
+		if (goodSO.need2 == Settings.Goods.None)
 		{
 			var need1Id = data.GetGoodIdByName(goodSO.need1.ToString());
 			return data.GetGoodCount(need1Id) >= goodSO.value1;

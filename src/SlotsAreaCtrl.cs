@@ -66,7 +66,7 @@ public class SlotsAreaCtrl : MonoBehaviour {
 	public void SetSlotsOccupied(){
 		slotsOccupied = 0;
 		for (int i = 0; i < bottomSlots.Count; i++){
-			if (bottomSlots[i].goodName != GoodsEnum.NONE){
+			if (bottomSlots[i].goodName != Settings.Goods.None){
 				this.slotsOccupied++;
 			}
 		}
@@ -210,17 +210,17 @@ public class SlotsAreaCtrl : MonoBehaviour {
 
 			if(i < building.slotCost.Length){
 				if(!bottomSlots[i].IsLocked()){
-					slots[i].SetStatus(SlotStatus.UNLOCKED);
+					slots[i].SetStatus(1);
 				}else if(firstSlotNotFree == -1){
 					// first not free
 					firstSlotNotFree = i;
-					slots[i].SetStatus(SlotStatus.FIRSTNOTFREE);
+					slots[i].SetStatus(2);
 				}else{
 					// status for the rest of the not free
-					slots[i].SetStatus(SlotStatus.MAXLEVEL);
+					slots[i].SetStatus(3);
 				}
 			}else{
-				slots[i].SetStatus(SlotStatus.MAXLEVEL);
+				slots[i].SetStatus(3);
 			}
 		}
 
@@ -238,7 +238,7 @@ public class SlotsAreaCtrl : MonoBehaviour {
 
 	public void BoostTime(){
 		for (int i = 0; i < bottomSlots.Count; i++){
-			if (bottomSlots[i].goodName != GoodsEnum.NONE){
+			if (bottomSlots[i].goodName != Settings.Goods.None){
 				// Every occupied slot gets the same bonus, the smallest qualifying time left,
 				// which was worked out in the last DoUpdate.
 				TimerCtrl.instance.AddGoodBonusTime(GameCtrl.instance.selectedTop, i, watchVideoTime);

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using GameBench;
-using Settings;
+using static Settings;
 using System.Linq;
 
 public class SpinWheelSetup : MonoBehaviour

@@ -885,7 +885,7 @@ public class TimerCtrl : MonoBehaviour
 
     /// <summary>
     /// Landmark locks depend on the star-based experience level, not on data.currentLevel. Level
-    /// caps: 1 for Market Square, Museum and Amusement Park, 7 for the Airport, 5 for the Business
+    /// caps: 1 for City Hall, Museum and Amusement Park, 7 for the Airport, 5 for the Business
     /// Center and 6 for the Stadium.
     /// </summary>
     void UpdateToggleLocksInLandmarks(int i)
@@ -894,7 +894,7 @@ public class TimerCtrl : MonoBehaviour
 
         BuildingLandmarksSO buildingLandmarksSO = data.GetLandmarksBuildingSOByName(data.buildingsLandmarks[i].name.ToString());
 
-        if(data.buildingsLandmarks[i].name == Settings.BuildingLandmarks.MarketSquare)
+        if(data.buildingsLandmarks[i].name == Settings.BuildingLandmarks.CityHall)
         {
             if(data.buildingsLandmarks[i].level > 1f)
             {
@@ -968,10 +968,9 @@ public class TimerCtrl : MonoBehaviour
             }
         }
 
-        // The default of 3 is the airport's position in buildingsLandmarks. It is replaced by i
-        // only when the current entry is the airport, so the Business Center and Stadium checks
-        // always read index 3.
-        int airportId = 3;
+        // The default of 2 is the airport's position in buildingsLandmarks (enum order). It is
+        // replaced by i only when the current entry is the airport.
+        int airportId = 2;
         if(data.buildingsLandmarks[i].name == Settings.BuildingLandmarks.Airport)
         {
             airportId = i;

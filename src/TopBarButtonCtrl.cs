@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using DG.Tweening;
 using TMPro;
-using Settings;
+using static Settings;
 
 public class TopBarButtonCtrl : MonoBehaviour
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Analytics;
 using DG.Tweening;
-using Settings;
+using static Settings;
 
 public class TopIconsCtrl : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Settings;
+using static Settings;
 
 [System.Serializable]
 public class TopSlotsStatus

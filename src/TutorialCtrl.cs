@@ -179,7 +179,7 @@ public class TutorialCtrl : MonoBehaviour
             characters = tutorial.description.ToCharArray();
             Typewriter();
 
-            if (tutorial.type == Tutorial.TutorialType.Text)
+            if (tutorial.type == Tutorial.TutorialType.Simple)
             {
                 HideButtonToClick();
                 // Text steps have no target; the background catch-all is turned on a frame later
@@ -426,7 +426,7 @@ public class TutorialCtrl : MonoBehaviour
         if (EndOfTutorial()) { return; }
 
         transitionInProgress = true;
-        if (tutorial.type == Tutorial.TutorialType.Text)
+        if (tutorial.type == Tutorial.TutorialType.Simple)
         {
             StartCoroutine(NextQuestCoroutine());
         }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.Analytics;
-using Settings;
+using static Settings;
 
 /// <summary>
 /// Offers to double the pending video reward, either money or passports, after a rewarded ad.

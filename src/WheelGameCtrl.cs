@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Settings;
+using static Settings;
 using System.Linq;
 
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Settings;
+using static Settings;
 
 /// <summary>
 /// One wheel prize: either a good with a count, or a sprite with an amount stored in the field for
