@@ -32,6 +32,9 @@ public static class Program
         double _waitSeconds = 0;
         while (true) {
             Player.Frame();
+            if (Player.HasQuit) {
+                return 0;
+            }
             if (_waitClock.IsRunning && _waitClock.Elapsed.TotalSeconds < _waitSeconds) {
                 Thread.Sleep(33);
                 continue;

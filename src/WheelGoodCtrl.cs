@@ -6,7 +6,7 @@ using static Settings;
 /// its reward type.
 /// </summary>
 [System.Serializable]
-public class WheelGoodCtrl
+public class WheelGoodCtrl : MonoBehaviour
 {
   public Sprite sprite;
   public GoodSO goodSO;
