@@ -40,6 +40,15 @@ namespace UnityEngine.StandIn
         /// <summary>Raised once a frame after Update, coroutines and invokes, before LateUpdate.</summary>
         public static event Action FrameUpdate;
 
+        /// <summary>Raised when a scene's objects are made and filled, before Awake: what a scene file
+        /// would add to them can be added here.</summary>
+        public static event Action<Scene> SceneBuilt;
+
+        internal static void RaiseSceneBuilt()
+        {
+            if (SceneBuilt != null) SceneBuilt(activeScene);
+        }
+
         /// <summary>True once Quit has run (also through Application.Quit).</summary>
         public static bool HasQuit { get; private set; }
 

@@ -55,6 +55,7 @@ namespace UnityEngine.StandIn
                 toFill = null;
                 holder = null;
             }
+            Player.RaiseSceneBuilt();
             List<GameObject> created = Player.objects.GetRange(firstNew, Player.objects.Count - firstNew);
             foreach (GameObject go in created)
                 foreach (Component c in go.components.ToArray())
