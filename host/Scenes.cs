@@ -9,6 +9,8 @@ public static class Scenes
 {
     static readonly Type[] luckyWheel = { typeof(WheelGamePanelCtrl), typeof(WheelGameCtrl), typeof(WheelArrowCtrl), typeof(SpinWheelSetup) };
     static readonly Type[] dunkShot = { typeof(GameManager), typeof(ScoreManager), typeof(BasketPoolManager), typeof(BallController), typeof(CameraFollow) };
+    /// <summary>The developer tools' panels, which keep no instance and nothing refers to.</summary>
+    static readonly Type[] developerTools = { typeof(TimeBonusButtons), typeof(GameCtrlDebugger) };
     static readonly Type[] tappyTower = { typeof(TappyTower.ScoreManager), typeof(TappyTower.SoundManager), typeof(TappyTower.RewardUIController), typeof(BoxesCtrl), typeof(DiamondsCtrl) };
 
     /// <summary>
@@ -25,8 +27,8 @@ public static class Scenes
     }
 
     /// <summary>
-    /// The main game holds one object of every controller that keeps a static instance of itself;
-    /// the objects those refer to are made by the loader on first need.
+    /// The main game holds one object of every controller that keeps a static instance of itself,
+    /// and the developer tools; the objects those refer to are made by the loader on first need.
     /// </summary>
     static Type[] MainSceneHeld()
     {
@@ -36,6 +38,7 @@ public static class Scenes
             .Where(t => t.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)
                 .Any(f => f.FieldType == t && (f.Name == "instance" || f.Name == "Instance")))
             .OrderBy(t => t == typeof(GameCtrl) ? 0 : 1).ThenBy(t => t.Name)
+            .Concat(developerTools)
             .ToArray();
     }
 }

@@ -85,7 +85,7 @@ public class LandmarkAirportCtrl : MonoBehaviour
     public void Init()
     {
         SetData();
-        id = GameCtrl.instance.selectedTop;
+        id = (int)buildingSO.name;
         dataBuilding = data.buildingsLandmarks[id];
     }
 

@@ -89,7 +89,7 @@ public class LandmarkBusinessCenterCtrl : MonoBehaviour
     public void Init()
     {
         SetData();
-        id = GameCtrl.instance.selectedTop;
+        id = (int)buildingSO.name;
         dataBuilding = data.buildingsLandmarks[id];
     }
 

@@ -86,7 +86,7 @@ public class LandmarkStadiumCtrl : MonoBehaviour
 	public void Init()
 	{
 		SetData();
-        id = GameCtrl.instance.selectedTop;
+        id = (int)buildingSO.name;
 		dataBuilding = data.buildingsLandmarks[id];
 	}
 

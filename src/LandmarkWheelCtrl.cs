@@ -85,10 +85,9 @@ public class LandmarkWheelCtrl : MonoBehaviour
     {
         SetData();
 
-        id = GameCtrl.instance.selectedTop;
+        id = (int)buildingSO.name;
 
-        // The saved entry is indexed by GameCtrl.selectedTop, so that value must be a valid index
-        // into buildingsLandmarks.
+        // The saved entry is indexed by the landmark's enum value, its place in buildingsLandmarks.
         dataBuilding = data.buildingsLandmarks[id];
     }
 

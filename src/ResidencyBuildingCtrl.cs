@@ -498,7 +498,7 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
         
         if (status == "before_build") {
             show = false;
-            if (buildingSO.linkBuilding == Settings.BuildingTypes.Residency) {
+            if (buildingSO.linkBuilding == Settings.BuildingTypes.Production) {
                 // Residency ids 0, 1 and 2 are always buildable. The other buildings stay locked,
                 // showing the requirement text and the lock, until their linked production
                 // building or landmark is revealed.
@@ -720,7 +720,7 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
     void PopulateBeforeBuilt() {
         ShowBottomItems("before_build");
         image.sprite = sprite_crane;
-        if (buildingSO.linkBuilding == Settings.BuildingTypes.Residency) {
+        if (buildingSO.linkBuilding == Settings.BuildingTypes.Production) {
             txt_requirement.text = "Requires <#ff5a36>" + GF.instance.RemoveSpaces(data.buildingsProduction[buildingSO.linkId].name.ToString()) + "</color>";
         }
         if (buildingSO.linkBuilding == Settings.BuildingTypes.Landmarks) {
@@ -870,10 +870,10 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
     }
 
     public void CheckInitiative() {
-        // The ready and not-ready sprites differ between residency-linked and landmark-linked
+        // The ready and not-ready sprites differ between production-linked and landmark-linked
         // buildings. Any other link type leaves the sprite unchanged.
         if (GameCtrl.instance.HaveEnoughGoods(dataBuilding.needs)) {
-            if (buildingSO.linkBuilding == Settings.BuildingTypes.Residency) {
+            if (buildingSO.linkBuilding == Settings.BuildingTypes.Production) {
                 btn_details.GetComponent<Image>().sprite = btn_details_ready;
                 return;
             }
@@ -883,7 +883,7 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
             }
         }
         else {
-            if (buildingSO.linkBuilding == Settings.BuildingTypes.Residency) {
+            if (buildingSO.linkBuilding == Settings.BuildingTypes.Production) {
                 btn_details.GetComponent<Image>().sprite = btn_details_not_ready;
                 return;
             }

@@ -403,6 +403,7 @@ public class TutorialCtrl : MonoBehaviour
     public bool EndOfAllTutorials()
     {
         if (data == null) { return false; }
+        SetData();
         if (data.tutorialIndexes.indexAllTutorials >= tutorialData.allTutorials.Count) { return true; }
         return false;
     }

@@ -1,0 +1,170 @@
+using System.IO;
+using System.Linq;
+using UnityEngine.Purchasing;
+using Xunit;
+
+[Collection("game")]
+public class ShopAdsSocialTests
+{
+    /// <summary>A record of this player with that event reached the server.</summary>
+    internal static bool Recorded(string _event)
+    {
+        string _guid = TestGame.Data.deviceInfo.guid;
+        return TestGame.RunUntil(() => TestServer.Records.Split('\n').Any(l => l.Contains("event=" + _event + "&") && l.Contains(_guid)));
+    }
+
+    /// <summary>Uploads this player's save through the game's own ServerCtrl; returns its guid.</summary>
+    internal static string UploadOwnSave()
+    {
+        string _guid = TestGame.Data.deviceInfo.guid;
+        TestGame.Data.timeElapsed = 301;
+        GameCtrl.instance.serverCtrl.SaveOnServer("normal");
+        Assert.True(TestGame.RunUntil(() => File.Exists(TestServer.SavePath("local:" + _guid + ".dat"))));
+        return _guid;
+    }
+
+    [Fact]
+    public void J33_OpenTheShop()
+    {
+        TestGame.Start();
+        TopIconsCtrl.instance.CrystalsClicked();
+        Assert.True(GameCtrl.instance.shopPanelVisible);
+        Assert.True(ShopDiamondsPanelCtrl.instance.gameObject.activeInHierarchy);
+        Assert.False(TestGame.Find<ShopResourcesPanelCtrl>().gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void J34_BuyAPack_Declined()
+    {
+        TestGame.Start(TestServer.Url, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.StoreItems(); } });
+        int _crystals = TestGame.Data.crystals;
+        ShopDiamondsPanelCtrl.instance.BuyClicked("diamonds_25");
+        Assert.StartsWith("Purchase Failed", MessagePanelCtrl.instance.txt_message.text);
+        Assert.True(Recorded("BUY_F_diamonds_25"));
+        Assert.Equal(_crystals, TestGame.Data.crystals);
+    }
+
+    [Fact]
+    public void J34_BuyAPack_Paid()
+    {
+        TestGame.Start(TestServer.Url, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.StoreItems(); SceneParts.SoundSources(); SceneParts.FlyingRewards(); } });
+        int _crystals = TestGame.Data.crystals;
+        StandInBilling.PayNextPurchase();
+        ShopDiamondsPanelCtrl.instance.BuyClicked("diamonds_25");
+        Assert.Equal(_crystals + 25, TestGame.Data.crystals);
+        Assert.True(TestGame.Data.removed_ads);
+        Assert.StartsWith("Purchase Successful", MessagePanelCtrl.instance.txt_message.text);
+        Assert.True(Recorded("BUY_S_diamonds_25"));
+    }
+
+    [Fact]
+    public void ShopBuy_BannedPlayerGetsNoPurchase_OneDiamondPackIsAVideo()
+    {
+        TestGame.Start(null, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.StoreItems(); SceneParts.SoundSources(); SceneParts.FlyingRewards(); } });
+        int _crystals = TestGame.Data.crystals;
+        string _guid = TestGame.Data.deviceInfo.guid;
+        TestGame.Data.deviceInfo.guid = "BANNED_USER_ID";
+        ShopDiamondsPanelCtrl.instance.BuyClicked("diamonds_25");
+        Assert.StartsWith("Something went wrong", MessagePanelCtrl.instance.txt_message.text);
+        Assert.DoesNotContain("[IAP stand-in] purchase", TestGame.Log);
+
+        TestGame.Data.deviceInfo.guid = _guid;
+        GDPRConsentCtrl.instance.YesClicked();
+        TopIconsCtrl.instance.CrystalsClicked();
+        ShopDiamondsPanelCtrl.instance.BuyClicked("diamonds_1");
+        Assert.Equal(_crystals + 1, TestGame.Data.crystals);
+        Assert.DoesNotContain("[IAP stand-in] purchase", TestGame.Log);
+    }
+
+    [Fact]
+    public void J35_DoubleARewardByVideo()
+    {
+        TestGame.Start(TestServer.Url, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.FlyingRewards(); } });
+        GDPRConsentCtrl.instance.YesClicked();
+        TestGame.Data.UpdateVideoReward("money", 500);
+        TestGame.Data.videoReward.timeLeft = 60;
+        int _money = TestGame.Data.money;
+        WatchVideoPanel.instance.Show();
+        WatchVideoPanel.instance.WatchVideoClicked();
+        Assert.Equal(_money + 500, TestGame.Data.money);
+        Assert.Equal(0, TestGame.Data.videoReward.timeLeft);
+        Assert.True(Recorded("rv_double_reward"));
+    }
+
+    [Fact]
+    public void J36_BannerAd()
+    {
+        TestGame.Start();
+        TestGame.Data.currentLevel = 3;
+        GDPRConsentCtrl.instance.YesClicked();
+        AppodealCtrl.instance.ShowBanner();
+        Assert.Equal(1, TestGame.Data.ads_b);
+        Assert.Equal(BannerAreaCtrl.instance.GetBannerHeight(), BannerAreaCtrl.instance.GetSize().y);
+    }
+
+    [Fact]
+    public void AdGates_NoBannerOrInterstitialBelowLevelWithoutConsentOrAfterAdsRemoved()
+    {
+        TestGame.Start();
+        DataCtrl _data = TestGame.Data;
+        AppodealCtrl _ads = AppodealCtrl.instance;
+        _data.gameTimer = 1000;
+        _ads.ShowBanner();
+        _ads.ShowInterstitial("complete_initiative");
+        Assert.False(GameCtrl.instance.gdprPanelVisible);
+
+        _data.currentLevel = 3;
+        _ads.ShowBanner();
+        _ads.ShowInterstitial("complete_initiative");
+        Assert.True(GameCtrl.instance.gdprPanelVisible);
+
+        GDPRConsentCtrl.instance.YesClicked();
+        _data.removed_ads = true;
+        _ads.ShowBanner();
+        _ads.ShowInterstitial("complete_initiative");
+        Assert.Equal(0, _data.ads_b);
+        Assert.Equal(0, _data.ads_int);
+        Assert.Equal(0, BannerAreaCtrl.instance.GetSize().y);
+
+        _data.removed_ads = false;
+        _ads.ShowBanner();
+        _ads.ShowInterstitial("complete_initiative");
+        Assert.Equal(1, _data.ads_b);
+        Assert.Equal(1, _data.ads_int);
+    }
+
+    [Fact]
+    public void J37_LikeReward()
+    {
+        TestGame.Start(null, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.SoundSources(); SceneParts.FlyingRewards(); } });
+        int _crystals = TestGame.Data.crystals;
+        SettingsPanelCtrl.instance.Show();
+        SettingsPanelCtrl.instance.FacebookLikeClicked();
+        SettingsPanelCtrl.instance.FacebookLikeClicked();
+        Assert.True(TestGame.Data.playerSettings.liked);
+        Assert.Equal(_crystals + 3, TestGame.Data.crystals);
+        Assert.Contains("Application.OpenURL: fb://page/", TestGame.Log);
+    }
+
+    [Fact]
+    public void J38_VisitACity()
+    {
+        TestGame.Start(TestServer.Url);
+        string _visited = UploadOwnSave();
+        string _folder = TestGame.NewFolder();
+        TestGame.Start(TestServer.Url, null, _folder);
+        VisitCtrl _visit = TestGame.Find<VisitCtrl>();
+        _visit.txt_id.text = _visited;
+        _visit.LoadDataClicked();
+        Assert.True(TestGame.RunUntil(() => TestGame.Data.deviceInfo.guid == _visited));
+        Assert.True(_visit.visitMode);
+
+        byte[] _save = File.ReadAllBytes(Path.Combine(_folder, "bssassets.wms"));
+        TestGame.Data.tutorialIndexes.indexAllTutorials = 100;
+        GameCtrl.instance.sessionCtrl.SaveData();
+        GameCtrl.instance.serverCtrl.RecordOnServer("visit_probe");
+        TestGame.RunFor(1);
+        Assert.Equal(_save, File.ReadAllBytes(Path.Combine(_folder, "bssassets.wms")));
+        Assert.DoesNotContain("visit_probe", TestServer.Records);
+    }
+}
