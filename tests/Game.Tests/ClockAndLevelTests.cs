@@ -105,7 +105,7 @@ public class ClockAndLevelTests
         Assert.True(TestGame.RunUntil(() => StartAndSavingTests.Recorded(_data.deviceInfo.guid, "TimeChanged_")));
         TestGame.RunFor(1.2);
         Assert.InRange(_data.timeElapsed, 501, 503);
-        Assert.Single(TestServer.Records.Split('\n').Where(l => l.Contains("id=" + _data.deviceInfo.guid) && l.Contains("event=TimeChanged_")));
+        Assert.Single(TestServer.Records.Split('\n'), l => l.Contains("id=" + _data.deviceInfo.guid) && l.Contains("event=TimeChanged_"));
 
         _data.oldTimestamp = _data.timestamp + 50;
         TestGame.Frames(1);
