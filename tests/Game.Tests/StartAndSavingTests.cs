@@ -89,6 +89,10 @@ public class StartAndSavingTests
         TestGame.Frames(1);
         Player.Pause(true);
         Assert.True(TestGame.RunUntil(() => SavedMoney(_upload) == 12345));
+        using (var _client = new System.Net.Http.HttpClient()) {
+            byte[] _served = _client.GetByteArrayAsync(TestServer.Url + "/saves/local%3A" + _data.deviceInfo.guid + ".dat").Result;
+            Assert.Equal(File.ReadAllBytes(_save), _served);
+        }
 
         _data.money = 23456;
         Player.Quit();
