@@ -44,7 +44,7 @@ public class BranchBuildingTests
     [Fact]
     public void J15_RevealABuiltBuilding()
     {
-        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.LeftBarButtons(); SceneParts.RewardIcons(); SceneParts.IndustryTiles(1); SceneParts.ResidencyTiles(1); });
+        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.LeftBarButtons(); SceneParts.FlyingRewards(); SceneParts.IndustryTiles(1); SceneParts.ResidencyTiles(1); });
         DataCtrl _data = TestGame.Data;
         foreach (BuildingsServices _service in _data.buildingsServices) {
             _service.level = 1;
@@ -68,7 +68,7 @@ public class BranchBuildingTests
     [Fact]
     public void J16_IndustryInitiative()
     {
-        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.LeftBarButtons(); SceneParts.RewardIcons(); SceneParts.IndustryTiles(1); SceneParts.IndustryNeedRows(); });
+        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.LeftBarButtons(); SceneParts.FlyingRewards(); SceneParts.IndustryTiles(1); SceneParts.IndustryNeedRows(); });
         DataCtrl _data = TestGame.Data;
         _data.buildingsIndustry[0].level = 1;
         _data.buildingsIndustry[0].revealed = true;
@@ -111,7 +111,7 @@ public class BranchBuildingTests
     [Fact]
     public void J19_ServicesInitiative()
     {
-        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.LeftBarButtons(); SceneParts.RewardIcons(); SceneParts.ServicesTiles(1); SceneParts.ServicesNeedRows(); });
+        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.LeftBarButtons(); SceneParts.FlyingRewards(); SceneParts.ServicesTiles(1); SceneParts.ServicesNeedRows(); });
         DataCtrl _data = TestGame.Data;
         _data.buildingsServices[0].level = 1;
         _data.buildingsServices[0].revealed = true;

@@ -102,7 +102,7 @@ public class LandmarkTests
     [Fact]
     public void J26_AirportDelivery()
     {
-        TestGame.Start(null, () => { SceneParts.LeftBarButtons(); SceneParts.SoundSources(); SceneParts.RewardIcons(); SceneParts.LandmarkNeedRows(); });
+        TestGame.Start(null, () => { SceneParts.LeftBarButtons(); SceneParts.SoundSources(); SceneParts.FlyingRewards(); SceneParts.LandmarkNeedRows(); });
         DataCtrl _data = TestGame.Data;
         int _metal = _data.GetGoodIdByName("Metal"), _produce = _data.GetGoodIdByName("Produce");
         _data.storage[_metal].count = 6;
@@ -120,7 +120,7 @@ public class LandmarkTests
     [Fact]
     public void J27_BuildTheStadium()
     {
-        TestGame.Start(null, () => { SceneParts.LeftBarButtons(); SceneParts.SoundSources(); SceneParts.RewardIcons(); SceneParts.LandmarkNeedRows(); });
+        TestGame.Start(null, () => { SceneParts.LeftBarButtons(); SceneParts.SoundSources(); SceneParts.FlyingRewards(); SceneParts.LandmarkNeedRows(); });
         DataCtrl _data = TestGame.Data;
         BuildingsLandmarks _airportData = _data.GetBuildingLandmarksDataByName("Airport");
         _airportData.level = 7f;

@@ -85,7 +85,7 @@ public class ProductionTests
     [Fact]
     public void J11_RevealAProductionBuilding()
     {
-        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.RewardIcons(); SceneParts.BuildingFade(); SceneParts.ProductionSlots(); });
+        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.FlyingRewards(); SceneParts.BuildingFade(); SceneParts.ProductionSlots(); });
         Data.buildingsProduction[0].level = 1;
         Game.notBuiltAreaCtrl.Init(Buildings[0]);
         int _stars = Data.stars, _money = Data.money;
@@ -118,7 +118,7 @@ public class ProductionTests
     [Fact]
     public void J13_CollectFinishOrUnlockASlot()
     {
-        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.FlyingRewards(); SceneParts.RewardIcons(); SceneParts.BuildingFade(); SceneParts.ProductionSlots(); });
+        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.FlyingRewards(); SceneParts.BuildingFade(); SceneParts.ProductionSlots(); });
         EndTutorials();
         Built(0);
         TimerCtrl.instance.SetGoodName(0, 0, Settings.Goods.Metal);
@@ -144,7 +144,7 @@ public class ProductionTests
     [Fact]
     public void J20_SpeedUpABuild()
     {
-        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.LeftBarButtons(); SceneParts.RewardIcons(); SceneParts.BuildingFade(); SceneParts.ProductionSlots(); });
+        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.LeftBarButtons(); SceneParts.FlyingRewards(); SceneParts.BuildingFade(); SceneParts.ProductionSlots(); });
         TimerCtrl.instance.SetTimeForNewProductionBuilding(0, 2000);
         TimerCtrl.instance.DoUpdate();
         Game.notBuiltAreaCtrl.Init(Buildings[0]);
@@ -245,7 +245,7 @@ public class ProductionTests
     [Fact]
     public void StorageCapacity()
     {
-        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.LeftBarButtons(); SceneParts.FlyingRewards(); SceneParts.RewardIcons(); SceneParts.StorageFullIcon(); SceneParts.BuildingFade(); SceneParts.ProductionSlots(); });
+        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.LeftBarButtons(); SceneParts.FlyingRewards(); SceneParts.StorageFullIcon(); SceneParts.BuildingFade(); SceneParts.ProductionSlots(); });
         EndTutorials();
         Built(0);
         Data.storage[Good("Produce")].count = Data.goodsCapacity;

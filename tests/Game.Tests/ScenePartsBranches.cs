@@ -1,5 +1,5 @@
 // Scene parts of the industry, residency and services sections: building tiles, need rows of the
-// initiative titles and the reward icons' prefab scripts.
+// initiative titles.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -38,15 +38,6 @@ public static partial class SceneParts
         NeedRows(((ServicesBuildingsTitleCtrl)Player.FindObject(typeof(ServicesBuildingsTitleCtrl))).needs_content);
     }
 
-    /// <summary>The scripts of FlyingObjectsCtrl's star, population and money prefabs.</summary>
-    public static void RewardIcons()
-    {
-        FlyingObjectsCtrl _flying = (FlyingObjectsCtrl)Player.FindObject(typeof(FlyingObjectsCtrl));
-        Parts(_flying.starPrefab.AddComponent<StarToStorageCtrl>());
-        Parts(_flying.populationPrefab.AddComponent<PopulationToStorageCtrl>());
-        Parts(_flying.moneyPrefab.AddComponent<MoneyToStorageCtrl>());
-    }
-
     static void NeedRows(GameObject _content)
     {
         for (int i = 0; i < 3; i++) {
@@ -73,24 +64,6 @@ public static partial class SceneParts
                     _list.Add(_badge.AddComponent<BadgeCtrl>());
                 }
                 _badges.SetValue(_script, _list);
-            }
-        }
-    }
-
-    /// <summary>A prefab's own objects: each unset GameObject or Component field becomes a child named
-    /// after it; a GameObject child carries an Image, as the tiles' img and btn_details are read for it.</summary>
-    static void Parts(Component _script)
-    {
-        foreach (FieldInfo _field in _script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) {
-            bool _isObject = _field.FieldType == typeof(GameObject);
-            if (_field.GetValue(_script) != null || !(_isObject || typeof(Component).IsAssignableFrom(_field.FieldType))) {
-                continue;
-            }
-            GameObject _child = new GameObject(_field.Name);
-            _child.transform.SetParent(_script.transform, false);
-            _field.SetValue(_script, _isObject ? (object)_child : _child.AddComponent(_field.FieldType));
-            if (_isObject) {
-                _child.AddComponent<Image>();
             }
         }
     }

@@ -13,15 +13,8 @@ public static partial class SceneParts
         for (int i = 0; i < _count; i++) {
             GameObject _card = new GameObject("card" + i);
             _card.transform.SetParent(_bar, false);
-            ScriptWithParts<LandmarkGameItemCtrl>(_card);
+            Parts(_card.AddComponent<LandmarkGameItemCtrl>());
         }
-    }
-
-    /// <summary>The star prefab's script (FlyingObjectsCtrl.cs:83).</summary>
-    public static void StarIcon()
-    {
-        FlyingObjectsCtrl _flying = (FlyingObjectsCtrl)Player.FindObject(typeof(FlyingObjectsCtrl));
-        ScriptWithParts<StarToStorageCtrl>(_flying.starPrefab);
     }
 
     /// <summary>

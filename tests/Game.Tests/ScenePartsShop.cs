@@ -22,21 +22,4 @@ public static partial class SceneParts
         typeof(Purchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(Purchaser).GetField("m_StoreExtensionProvider", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
-
-    /// <summary>The script on the object, its null GameObject and engine-component fields given children named after them.</summary>
-    static T ScriptWithParts<T>(GameObject _go) where T : MonoBehaviour
-    {
-        T _script = _go.AddComponent<T>();
-        foreach (FieldInfo _field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance)) {
-            Type _type = _field.FieldType;
-            bool _engineComponent = typeof(Component).IsAssignableFrom(_type) && _type.Assembly == typeof(Component).Assembly;
-            if ((_type != typeof(GameObject) && !_engineComponent) || _field.GetValue(_script) != null) {
-                continue;
-            }
-            GameObject _child = new GameObject(_field.Name);
-            _child.transform.SetParent(_go.transform, false);
-            _field.SetValue(_script, _type == typeof(GameObject) ? (object)_child : _child.AddComponent(_type));
-        }
-        return _script;
-    }
 }

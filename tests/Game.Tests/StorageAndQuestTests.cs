@@ -90,7 +90,7 @@ public class StorageAndQuestTests
     [Fact]
     public void J32_CompleteAQuest()
     {
-        TestGame.Start(null, () => { SceneParts.LeftBarLabels(); SceneParts.SoundSources(); SceneParts.RewardIcons(); SceneParts.QuestRows(); });
+        TestGame.Start(null, () => { SceneParts.LeftBarLabels(); SceneParts.SoundSources(); SceneParts.FlyingRewards(); SceneParts.QuestRows(); });
         DataCtrl _data = TestGame.Data;
         _data.quests[1].index = 1;
         int _beverage = _data.GetGoodIdByName("Beverage");

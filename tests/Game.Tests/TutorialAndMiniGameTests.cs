@@ -56,7 +56,7 @@ public class TutorialAndMiniGameTests
     public void J42_BasketballRound()
     {
         TestGame.Start(null, () => {
-            if (SceneParts.MainSceneFirstBuilt) { SceneParts.SoundSources(); SceneParts.FlyingRewards(); SceneParts.StarIcon(); }
+            if (SceneParts.MainSceneFirstBuilt) { SceneParts.SoundSources(); SceneParts.FlyingRewards(); }
             if (Scene == 2) { SceneParts.BasketballCamera(); }
         });
         DataCtrl _before = TestGame.Data;
