@@ -102,7 +102,7 @@ public class ClockAndLevelTests
         TestGame.Frames(1);
         Assert.InRange(_data.timestamp, _now, _now + 1);
         Assert.Equal(500, _data.timeElapsed);
-        Assert.True(TestGame.RunUntil(() => StartAndSavingTests.Recorded(_data.deviceInfo.guid, "TimeChanged_")));
+        Assert.True(TestServer.Recorded("TimeChanged_"));
         TestGame.RunFor(1.2);
         Assert.InRange(_data.timeElapsed, 501, 503);
         Assert.Single(TestServer.Records.Split('\n'), l => l.Contains("id=" + _data.deviceInfo.guid) && l.Contains("event=TimeChanged_"));

@@ -6,13 +6,6 @@ using Xunit;
 [Collection("game")]
 public class ShopAdsSocialTests
 {
-    /// <summary>A record of this player with that event reached the server.</summary>
-    internal static bool Recorded(string _event)
-    {
-        string _guid = TestGame.Data.deviceInfo.guid;
-        return TestGame.RunUntil(() => TestServer.Records.Split('\n').Any(l => l.Contains("event=" + _event + "&") && l.Contains(_guid)));
-    }
-
     /// <summary>Uploads this player's save through the game's own ServerCtrl; returns its guid.</summary>
     internal static string UploadOwnSave()
     {
@@ -40,7 +33,7 @@ public class ShopAdsSocialTests
         int _crystals = TestGame.Data.crystals;
         ShopDiamondsPanelCtrl.instance.BuyClicked("diamonds_25");
         Assert.StartsWith("Purchase Failed", MessagePanelCtrl.instance.txt_message.text);
-        Assert.True(Recorded("BUY_F_diamonds_25"));
+        Assert.True(TestServer.Recorded("BUY_F_diamonds_25"));
         Assert.Equal(_crystals, TestGame.Data.crystals);
     }
 
@@ -54,7 +47,7 @@ public class ShopAdsSocialTests
         Assert.Equal(_crystals + 25, TestGame.Data.crystals);
         Assert.True(TestGame.Data.removed_ads);
         Assert.StartsWith("Purchase Successful", MessagePanelCtrl.instance.txt_message.text);
-        Assert.True(Recorded("BUY_S_diamonds_25"));
+        Assert.True(TestServer.Recorded("BUY_S_diamonds_25"));
     }
 
     [Fact]
@@ -88,7 +81,7 @@ public class ShopAdsSocialTests
         WatchVideoPanel.instance.WatchVideoClicked();
         Assert.Equal(_money + 500, TestGame.Data.money);
         Assert.Equal(0, TestGame.Data.videoReward.timeLeft);
-        Assert.True(Recorded("rv_double_reward"));
+        Assert.True(TestServer.Recorded("rv_double_reward"));
     }
 
     [Fact]

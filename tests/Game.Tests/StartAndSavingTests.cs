@@ -33,11 +33,6 @@ public class StartAndSavingTests
     }
 
     /// <summary>A record of this event (or one starting so) from this device reached the server stand-in.</summary>
-    public static bool Recorded(string _guid, string _event)
-    {
-        return TestServer.Records.Split('\n').Any(l => l.Contains("id=" + _guid) && l.Contains("event=" + _event));
-    }
-
     static void TutorialsDone(DataCtrl _data)
     {
         _data.tutorialIndexes.indexAllTutorials = TutorialData.instance.allTutorials.Count;
@@ -62,7 +57,7 @@ public class StartAndSavingTests
     {
         TestGame.Start(TestServer.Url);
         Assert.Equal(1, TestGame.Data.currentLevel);
-        Assert.True(TestGame.RunUntil(() => Recorded(TestGame.Data.deviceInfo.guid, "GameOpen")));
+        Assert.True(TestServer.Recorded("GameOpen"));
     }
 
     [Fact]
@@ -114,7 +109,7 @@ public class StartAndSavingTests
         int _crystals = _data.crystals;
 
         ServerXmlCtrl.instance.Init();
-        Assert.True(TestGame.RunUntil(() => Recorded(_data.deviceInfo.guid, "FIX_S_diamonds_25")));
+        Assert.True(TestServer.Recorded("FIX_S_diamonds_25"));
         Assert.Equal(_crystals + 25 + 10, _data.crystals);
         Assert.Equal("1;", _data.giveBonusFromServer);
         Assert.True(_game.use_banners);
@@ -172,6 +167,6 @@ public class StartAndSavingTests
         TestGame.Start(TestServer.Url, null, _folder);
         Assert.Contains("Saved file is corrupted!", TestGame.Log);
         Assert.Equal(10000, TestGame.Data.money);
-        Assert.True(TestGame.RunUntil(() => Recorded(TestGame.Data.deviceInfo.guid, "corrupted")));
+        Assert.True(TestServer.Recorded("corrupted"));
     }
 }

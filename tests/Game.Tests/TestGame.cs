@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -107,6 +108,13 @@ public static class TestServer
     }
 
     public static string Records { get { string _p = Path.Combine(DataPath, "records.log"); return File.Exists(_p) ? File.ReadAllText(_p) : ""; } }
+
+    /// <summary>A record of this player with that event reaches the server within a few seconds.</summary>
+    public static bool Recorded(string _event)
+    {
+        string _guid = TestGame.Data.deviceInfo.guid;
+        return TestGame.RunUntil(() => Records.Split('\n').Any(l => l.Contains("id=" + _guid) && l.Contains("event=" + _event)));
+    }
 
     public static string SavePath(string _name) { return Path.Combine(DataPath, "saves", _name); }
 

@@ -15,7 +15,7 @@ public class TutorialAndMiniGameTests
         string _next = TutorialData.instance.allTutorials[1].description;
         Assert.True(TestGame.RunUntil(() => TutorialCtrl.instance.bubbleText.text == _next));
         Assert.Equal(1, TestGame.Data.tutorialIndexes.indexAllTutorials);
-        Assert.True(ShopAdsSocialTests.Recorded("Tutorial_0_1"));
+        Assert.True(TestServer.Recorded("Tutorial_0_1"));
     }
 
     [Fact]
