@@ -3,10 +3,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
-using System.Linq;
-using System.Reflection;
 using System.Threading;
-using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.StandIn;
 

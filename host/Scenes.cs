@@ -9,9 +9,9 @@ public static class Scenes
 {
     static readonly Type[] luckyWheel = { typeof(WheelGamePanelCtrl), typeof(WheelGameCtrl), typeof(WheelArrowCtrl), typeof(SpinWheelSetup) };
     static readonly Type[] dunkShot = { typeof(GameManager), typeof(ScoreManager), typeof(BasketPoolManager), typeof(BallController), typeof(CameraFollow) };
+    static readonly Type[] tappyTower = { typeof(TappyTower.ScoreManager), typeof(TappyTower.SoundManager), typeof(TappyTower.RewardUIController), typeof(BoxesCtrl), typeof(DiamondsCtrl) };
     /// <summary>The developer tools' panels, which keep no instance and nothing refers to.</summary>
     static readonly Type[] developerTools = { typeof(TimeBonusButtons), typeof(GameCtrlDebugger) };
-    static readonly Type[] tappyTower = { typeof(TappyTower.ScoreManager), typeof(TappyTower.SoundManager), typeof(TappyTower.RewardUIController), typeof(BoxesCtrl), typeof(DiamondsCtrl) };
 
     /// <summary>
     /// Scene 0 is the main game: MainGameCtrl's object holds the game (it keeps it over the mini-game

@@ -6,12 +6,11 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
 
     public enum Ease
     {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InElastic, OutElastic, InBack, OutBack, InOutBack, InBounce, OutBounce
+        Linear, OutSine, OutQuad, InOutQuad, InBack, OutBack
     }
 
     /// <summary>
@@ -107,8 +106,6 @@ namespace DG.Tweening
             {
                 case LoopType.Yoyo:
                     return loop % 2 == 0 ? Evaluate(ease, fraction) : Evaluate(ease, 1f - fraction);
-                case LoopType.Incremental:
-                    return loop + Evaluate(ease, fraction);
                 default:
                     return Evaluate(ease, fraction);
             }
@@ -123,32 +120,10 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
                 case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1f) / 2f;
-                case Ease.InQuad: return t * t;
                 case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - (-2f * t + 2f) * (-2f * t + 2f) / 2f;
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1f - (1f - t) * (1f - t) * (1f - t);
-                case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - (float)Math.Pow(-2f * t + 2f, 3) / 2f;
-                case Ease.InElastic: return 1f - Evaluate(Ease.OutElastic, 1f - t);
-                case Ease.OutElastic:
-                    return (float)(Math.Pow(2, -10 * t) * Math.Sin((t * 10 - 0.75) * (2 * Math.PI / 3)) + 1);
                 case Ease.InBack: return (back + 1f) * t * t * t - back * t * t;
                 case Ease.OutBack: return 1f + (back + 1f) * (t - 1f) * (t - 1f) * (t - 1f) + back * (t - 1f) * (t - 1f);
-                case Ease.InOutBack:
-                    const float back2 = back * 1.525f;
-                    return t < 0.5f
-                        ? (2f * t) * (2f * t) * ((back2 + 1f) * 2f * t - back2) / 2f
-                        : ((2f * t - 2f) * (2f * t - 2f) * ((back2 + 1f) * (t * 2f - 2f) + back2) + 2f) / 2f;
-                case Ease.InBounce: return 1f - Evaluate(Ease.OutBounce, 1f - t);
-                case Ease.OutBounce:
-                    const float n = 7.5625f, d = 2.75f;
-                    if (t < 1f / d) return n * t * t;
-                    if (t < 2f / d) { t -= 1.5f / d; return n * t * t + 0.75f; }
-                    if (t < 2.5f / d) { t -= 2.25f / d; return n * t * t + 0.9375f; }
-                    t -= 2.625f / d;
-                    return n * t * t + 0.984375f;
                 default: return 1f - (1f - t) * (1f - t);
             }
         }

@@ -34,11 +34,8 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        private readonly EventSystem eventSystem;
-
         public BaseEventData(EventSystem eventSystem)
         {
-            this.eventSystem = eventSystem;
         }
     }
 
@@ -54,7 +51,7 @@ namespace UnityEngine.EventSystems
 
     public struct RaycastResult
     {
-        public GameObject gameObject { get; set; }
+        public GameObject gameObject { get; }
         public float distance;
         public int index;
         public int depth;

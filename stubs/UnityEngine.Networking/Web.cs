@@ -43,7 +43,6 @@ namespace UnityEngine
             Start(url, postData, headers);
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return done; } }
         public override bool keepWaiting { get { return !done; } }
 
@@ -71,7 +70,6 @@ namespace UnityEngine
 
         void Start(string address, byte[] postData, Dictionary<string, string> headers)
         {
-            url = address;
             if (address.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
                 ReadFile(address.Substring("file://".Length));

@@ -82,7 +82,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get { return m_OnClick; }
-            set { m_OnClick = value; }
         }
     }
 
@@ -115,7 +114,7 @@ namespace UnityEngine.UI
     /// <summary>Holds the scroll position in 0..1 on each axis; there is no content to move.</summary>
     public class ScrollRect : UIBehaviour
     {
-        public enum MovementType { Unrestricted, Elastic, Clamped }
+        public enum MovementType { Unrestricted, Elastic }
 
         [SerializeField] private RectTransform m_Content;
         [SerializeField] private RectTransform m_Viewport;
@@ -125,9 +124,9 @@ namespace UnityEngine.UI
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
         public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
-        public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
-        public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
-        public MovementType movementType { get { return m_MovementType; } set { m_MovementType = value; } }
+        public bool horizontal { get { return m_Horizontal; } }
+        public bool vertical { get { return m_Vertical; } }
+        public MovementType movementType { get { return m_MovementType; } }
 
         public float horizontalNormalizedPosition { get; set; }
         public float verticalNormalizedPosition { get; set; }
@@ -146,7 +145,6 @@ namespace UnityEngine.UI
         public RectOffset padding
         {
             get { return m_Padding; }
-            set { m_Padding = value; }
         }
     }
 
@@ -175,7 +173,7 @@ namespace UnityEngine.UI
 
     public class AspectRatioFitter : UIBehaviour
     {
-        public enum AspectMode { None, WidthControlsHeight, HeightControlsWidth, FitInParent, EnvelopeParent }
+        public enum AspectMode { None, FitInParent, EnvelopeParent }
 
         [SerializeField] private AspectMode m_AspectMode = AspectMode.None;
         [SerializeField] private float m_AspectRatio = 1f;

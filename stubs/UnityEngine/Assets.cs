@@ -1,5 +1,4 @@
 // Stand-in for Unity's art assets (Sprite, AudioClip, Material, Texture, Texture2D): blank placeholders.
-using System;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
@@ -9,13 +8,13 @@ namespace UnityEngine
     /// <summary>A blank sprite, one world unit square.</summary>
     public class Sprite : Object
     {
-        public Bounds bounds { get; set; } = new Bounds(Vector3.zero, new Vector3(1f, 1f, 0f));
+        public Bounds bounds { get; } = new Bounds { size = new Vector3(1f, 1f, 0f) };
     }
 
     /// <summary>A silent clip: no samples, so its length is 0 seconds.</summary>
     public class AudioClip : Object
     {
-        public float length { get; set; }
+        public float length { get; }
     }
 
     public class Material : Object

@@ -60,7 +60,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string methodName;
         internal object wait;
         internal Coroutine nested;
         internal int resumeFrame;

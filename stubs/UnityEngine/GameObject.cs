@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.GameObject: components, activation, tags and Find.
+// Stand-in for UnityEngine.GameObject: components, activation, tags and FindGameObjectsWithTag.
 using System;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
@@ -82,13 +82,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-                if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> found = new List<T>();
@@ -97,7 +90,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
         public T GetComponentInChildren<T>(bool includeInactive)
         {
@@ -132,14 +124,6 @@ namespace UnityEngine
                 if (c != null) return c;
             }
             return default(T);
-        }
-
-        /// <summary>An active object by name.</summary>
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in Player.objects)
-                if (go.activeInHierarchy && go.m_name == name) return go;
-            return null;
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)

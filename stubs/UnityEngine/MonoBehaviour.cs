@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.MonoBehaviour: coroutines and Invoke; the engine calls its lifecycle methods
+// Stand-in for UnityEngine.MonoBehaviour: coroutines; the engine calls its lifecycle methods
 // (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnApplication*) by name.
 using System;
 using System.Collections;
@@ -24,7 +24,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            return Coroutines.Start(this, routine, null);
+            return Coroutines.Start(this, routine);
         }
 
         public Coroutine StartCoroutine(string methodName)
@@ -36,9 +36,7 @@ namespace UnityEngine
                 return null;
             }
             IEnumerator routine = (IEnumerator)m.Invoke(this, null);
-            Coroutine c = StartCoroutine(routine);
-            if (c != null) c.methodName = methodName;
-            return c;
+            return StartCoroutine(routine);
         }
 
         public void StopCoroutine(Coroutine routine)
@@ -47,33 +45,6 @@ namespace UnityEngine
             Coroutines.Stop(routine);
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            if (routine == null) throw new ArgumentNullException("routine");
-            foreach (Coroutine c in Player.coroutines.ToArray())
-                if (c.owner == (object)this && c.routine == routine) Coroutines.Stop(c);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in Player.coroutines.ToArray())
-                if (c.owner == (object)this && c.methodName == methodName) Coroutines.Stop(c);
-        }
-
         public void StopAllCoroutines() { Coroutines.StopAll(this); }
-
-        /// <summary>Calls the method by name after time (scaled) seconds.</summary>
-        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Player.invokes.Add(new Player.InvokeEntry { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate });
-        }
-
-        public void CancelInvoke() { Player.invokes.RemoveAll(e => e.owner == (object)this); }
-
-        public void CancelInvoke(string methodName) { Player.invokes.RemoveAll(e => e.owner == (object)this && e.method == methodName); }
-
-        public bool IsInvoking(string methodName) { return Player.invokes.Exists(e => e.owner == (object)this && e.method == methodName); }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Object and ScriptableObject: names, the destroyed-equals-null rule, Destroy,
 // Instantiate (a clone of the hierarchy and its serialized fields), DontDestroyOnLoad, FindObjectOfType.
-using System;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
 
@@ -72,10 +71,6 @@ namespace UnityEngine
             go.dontDestroy = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Cloner.Clone(original, null, false, Vector3.zero, Quaternion.identity);
-        }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
@@ -85,11 +80,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Cloner.Clone(original, null, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, true, position, rotation);
         }
 
         /// <summary>The first live object of type T on an active GameObject, or null.</summary>
@@ -118,11 +108,6 @@ namespace UnityEngine
         public static T CreateInstance<T>() where T : ScriptableObject, new()
         {
             return new T();
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            return (ScriptableObject)Activator.CreateInstance(type);
         }
     }
 }

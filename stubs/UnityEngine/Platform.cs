@@ -85,7 +85,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
         Space = 32,
     }

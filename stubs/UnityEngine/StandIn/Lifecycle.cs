@@ -140,7 +140,6 @@ namespace UnityEngine.StandIn
                 Disable(mb);
                 if (mb.awoken) Send(mb, "OnDestroy");
                 Coroutines.StopAll(mb);
-                Player.invokes.RemoveAll(e => e.owner == (object)mb);
                 RemoveReference(Player.behaviours, mb);
             }
             RemoveReference(c.m_gameObject.components, c);
@@ -152,9 +151,9 @@ namespace UnityEngine.StandIn
     {
         internal static bool inEndOfFrame;
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            Coroutine c = new Coroutine { owner = owner, routine = routine };
             Player.coroutines.Add(c);
             Advance(c);
             return c;
@@ -199,7 +198,7 @@ namespace UnityEngine.StandIn
             if (y is WaitForSeconds) c.resumeTime = Time.time + ((WaitForSeconds)y).seconds;
             if (y is IEnumerator && !(y is CustomYieldInstruction))
             {
-                c.nested = Start(c.owner, (IEnumerator)y, null);
+                c.nested = Start(c.owner, (IEnumerator)y);
                 c.wait = c.nested;
             }
         }

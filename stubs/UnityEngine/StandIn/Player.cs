@@ -16,19 +16,11 @@ namespace UnityEngine.StandIn
             public Type[] held = new Type[0];
         }
 
-        internal sealed class InvokeEntry
-        {
-            public MonoBehaviour owner;
-            public string method;
-            public float due;
-            public float repeat;
-        }
 
         static readonly List<SceneEntry> buildList = new List<SceneEntry>();
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         internal static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
         internal static bool loading;
         internal static Scene activeScene = new Scene { name = "", buildIndex = -1 };
@@ -37,7 +29,7 @@ namespace UnityEngine.StandIn
         static HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         static HashSet<KeyCode> down = new HashSet<KeyCode>();
 
-        /// <summary>Raised once a frame after Update, coroutines and invokes, before LateUpdate.</summary>
+        /// <summary>Raised once a frame after Update and coroutines, before LateUpdate.</summary>
         public static event Action FrameUpdate;
 
         /// <summary>Raised when a scene's objects are made and filled, before Awake: what a scene file
@@ -97,7 +89,7 @@ namespace UnityEngine.StandIn
             return pendingOperation;
         }
 
-        /// <summary>One frame: Start for new behaviours, Update, coroutines, invokes, FrameUpdate, LateUpdate,
+        /// <summary>One frame: Start for new behaviours, Update, coroutines, FrameUpdate, LateUpdate,
         /// end-of-frame coroutines, due Destroy calls, then a requested scene load.</summary>
         public static void Frame()
         {
@@ -116,7 +108,6 @@ namespace UnityEngine.StandIn
                 if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Lifecycle.Send(mb, "Update");
 
             Coroutines.Step(false);
-            RunInvokes();
             if (FrameUpdate != null)
             {
                 try { FrameUpdate(); }
@@ -142,16 +133,6 @@ namespace UnityEngine.StandIn
             }
         }
 
-        static void RunInvokes()
-        {
-            foreach (InvokeEntry e in invokes.ToArray())
-            {
-                if (!invokes.Contains(e) || Time.time < e.due) continue;
-                if (e.repeat > 0f) e.due += e.repeat;
-                else invokes.Remove(e);
-                if (!e.owner.destroyed && e.owner.gameObject.activeInHierarchy) Lifecycle.Send(e.owner, e.method);
-            }
-        }
 
         /// <summary>OnApplicationQuit on every behaviour of an active object, then every object goes as in an
         /// unload (OnDisable, OnDestroy). Frame does nothing afterwards.</summary>
@@ -211,7 +192,6 @@ namespace UnityEngine.StandIn
             objects.Clear();
             behaviours.Clear();
             coroutines.Clear();
-            invokes.Clear();
             pendingDestroy.Clear();
             pendingLoad = null;
             pendingOperation = null;
