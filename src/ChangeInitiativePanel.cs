@@ -125,8 +125,7 @@ public class ChangeInitiativePanel : MonoBehaviour {
 		if (time <= 0){
 			time = GameCtrl.instance.timeForNewInitiative;
 		}
-		// GetCostForTimers gives -1 for no time at all, which is free here.
-		cost = System.Math.Max(0, GameCtrl.instance.GetCostForTimers(time));
+		cost = GameCtrl.instance.GetCostForTimers(time);
 
 		if (cost == 0){
 			txt_cost.text = "FREE";

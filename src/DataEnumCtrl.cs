@@ -1,6 +1,5 @@
 /// <summary>
-/// Imported by LandmarkGameItemCtrl with "using static"; it uses none of its members, so the class
-/// holds none.
+/// Holder of the data's enums; it holds none.
 /// </summary>
 public static class DataEnumCtrl
 {

@@ -48,7 +48,6 @@ public class GDPRConsentCtrl : MonoBehaviour
     {
         GameCtrl.instance.data.gdprChoice = _choice;
         Hide();
-        GameCtrl.instance.serverCtrl.RecordOnServer("gdpr_" + _choice.ToString().ToLower());
         AppodealCtrl.instance.Init();
     }
 }

@@ -21,26 +21,20 @@ public class GF {
     public string colorRed = "#ff5a36";
 
     /// <summary>
-    /// Reads "#rrggbb" or "#rrggbbaa", with or without the '#'. Alpha is 1 when not given.
+    /// Reads "#rrggbb".
     /// </summary>
     public static Color HexToColor(string _hex) {
-        string hex = _hex.TrimStart('#');
-        float r = Convert.ToByte(hex.Substring(0, 2), 16) / 255f;
-        float g = Convert.ToByte(hex.Substring(2, 2), 16) / 255f;
-        float b = Convert.ToByte(hex.Substring(4, 2), 16) / 255f;
-        float a = 1f;
-        if (hex.Length >= 8) {
-            a = Convert.ToByte(hex.Substring(6, 2), 16) / 255f;
-        }
-        return new Color(r, g, b, a);
+        float r = Convert.ToByte(_hex.Substring(1, 2), 16) / 255f;
+        float g = Convert.ToByte(_hex.Substring(3, 2), 16) / 255f;
+        float b = Convert.ToByte(_hex.Substring(5, 2), 16) / 255f;
+        return new Color(r, g, b, 1f);
     }
 
     /// <summary>
     /// Short timer text with the two largest units: "2d 03h", "1h 05m", "4m 10s", "12s".
-    /// Negative times show as "0s".
     /// </summary>
     public string FormatTime(int _seconds) {
-        int seconds = Math.Max(0, _seconds);
+        int seconds = _seconds;
         int days = seconds / 86400;
         int hours = (seconds % 86400) / 3600;
         int minutes = (seconds % 3600) / 60;
@@ -63,7 +57,7 @@ public class GF {
     /// "1 hour 5 minutes", "4 minutes 10 seconds", "12 seconds".
     /// </summary>
     public string FormatTimeWithText(int _seconds) {
-        int seconds = Math.Max(0, _seconds);
+        int seconds = _seconds;
         int days = seconds / 86400;
         int hours = (seconds % 86400) / 3600;
         int minutes = (seconds % 3600) / 60;
@@ -89,8 +83,8 @@ public class GF {
     }
 
     /// <summary>
-    /// Turns an enum name into display words: "FoodSupplyStore" gives "Food Supply Store",
-    /// "TVProgram" gives "TV Program" and "Branch1" gives "Branch 1".
+    /// Turns an enum name into display words: "FoodSupplyStore" gives "Food Supply Store" and
+    /// "TVProgram" gives "TV Program".
     /// </summary>
     public string RemoveSpaces(string _name) {
         StringBuilder sb = new StringBuilder(_name.Length + 8);
@@ -99,14 +93,11 @@ public class GF {
             if (i > 0 && _name[i - 1] != ' ') {
                 char prev = _name[i - 1];
                 bool nextIsLower = i + 1 < _name.Length && char.IsLower(_name[i + 1]);
-                if (char.IsUpper(c) && (char.IsLower(prev) || char.IsDigit(prev) || (char.IsUpper(prev) && nextIsLower))) {
-                    sb.Append(' ');
-                }
-                else if (char.IsDigit(c) && char.IsLetter(prev)) {
+                if (char.IsUpper(c) && (char.IsLower(prev) || (char.IsUpper(prev) && nextIsLower))) {
                     sb.Append(' ');
                 }
             }
-            sb.Append(c == '_' ? ' ' : c);
+            sb.Append(c);
         }
         return sb.ToString();
     }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -9,12 +8,6 @@ using UnityEngine;
 public class GameServicesCtrl : MonoBehaviour
 {
     public static GameServicesCtrl instance;
-
-    /// <summary>
-    /// Achievements already reported this session; TimerCtrl asks for every reached one on each
-    /// tick.
-    /// </summary>
-    private List<string> unlockedAchievements = new List<string>();
 
     void Awake()
     {
@@ -73,16 +66,13 @@ public class GameServicesCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Reported once per session and only while signed in.
+    /// Reported only while signed in.
     /// </summary>
     public void UnlockAchievement(string _id)
     {
         if (!Social.localUser.authenticated)
             return;
-        if (unlockedAchievements.Contains(_id))
-            return;
 
-        unlockedAchievements.Add(_id);
         Social.ReportProgress(_id, 100.0, ReportCallback);
     }
 
@@ -97,26 +87,13 @@ public class GameServicesCtrl : MonoBehaviour
         Social.ReportScore(_score, _leaderboard, ReportCallback);
     }
 
-    /// <summary>
-    /// Signed out, a press signs in first; the list opens on the next press.
-    /// </summary>
     public void ShowLeaderboards()
     {
-        if (!Social.localUser.authenticated)
-        {
-            Login();
-            return;
-        }
         Social.ShowLeaderboardUI();
     }
 
     public void ShowAchievements()
     {
-        if (!Social.localUser.authenticated)
-        {
-            Login();
-            return;
-        }
         Social.ShowAchievementsUI();
     }
 

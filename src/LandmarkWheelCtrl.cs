@@ -163,7 +163,7 @@ public class LandmarkWheelCtrl : MonoBehaviour
 
     public void Populate ()
     {
-        // Goes back through Show so Init reads the selected id and data again before drawing.
+        // Goes back through Show so Init reads the landmark's id and data again before drawing.
         Show ();
     }
 

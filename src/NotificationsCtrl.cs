@@ -49,8 +49,6 @@ public class NotificationsCtrl : MonoBehaviour
             return;
         if (active != "true")
             return;
-        if (frequencySeconds <= 0)
-            return;
 
         NotificationManager.SendWithAppIcon(TimeSpan.FromSeconds(frequencySeconds), title, message);
     }

@@ -34,7 +34,7 @@ public class SlotsLayoutGroup : MonoBehaviour {
 			return 0f;
 		}
 
-		int rows = Mathf.CeilToInt(activeChildren / (float)System.Math.Max(1, columns));
+		int rows = Mathf.CeilToInt(activeChildren / (float)columns);
 		return rows * cellHeight + (rows - 1) * spacingY;
 	}
 }
