@@ -1,4 +1,4 @@
-// The host's commands that reach into the running game: tap, screen and data.
+// The host's commands that reach into the running game: tap, type, screen and data.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,15 +18,14 @@ public static class Commands
     public static void Tap(string _target)
     {
         string[] _parts = _target.Split(' ', 2);
-        string[] _names = _parts[0].Split('.');
-        Type _type = typeof(GameCtrl).Assembly.GetTypes().FirstOrDefault(t => t.Name == _names[0]);
-        if (_type == null || _names.Length != 2) {
-            Console.WriteLine("tap: no type " + _parts[0]);
+        if (_parts[0] == "Purchaser.ApplyPurchase") {
+            Console.WriteLine("tap: a purchase is applied only by the billing's answer or the server's gift");
             return;
         }
-        object _object = Player.FindObject(_type);
+        string[] _names = _parts[0].Split('.');
+        Type _type;
+        object _object = SceneObject("tap", _parts[0], out _type);
         if (_object == null) {
-            Console.WriteLine("tap: no object of " + _type.Name + " in the scene");
             return;
         }
         int _count = _parts.Length > 1 ? 1 : 0;
@@ -42,6 +41,40 @@ public static class Commands
         } catch (TargetInvocationException e) {
             Debug.LogException(e.InnerException);
         }
+    }
+
+    /// <summary>Sets the text of an input field on the scene's object of a type, as the player would type
+    /// it: "Type.field text".</summary>
+    public static void TypeText(string _target)
+    {
+        string[] _parts = _target.Split(' ', 2);
+        Type _type;
+        object _object = SceneObject("type", _parts[0], out _type);
+        if (_object == null) {
+            return;
+        }
+        FieldInfo _field = _type.GetField(_parts[0].Split('.')[1]);
+        if (_field == null || _field.FieldType != typeof(TMPro.TMP_InputField)) {
+            Console.WriteLine("type: no input field " + _parts[0]);
+            return;
+        }
+        ((TMPro.TMP_InputField)_field.GetValue(_object)).text = _parts.Length > 1 ? _parts[1] : "";
+    }
+
+    /// <summary>The scene's object of the type named before the dot of "Type.member", or null with a message.</summary>
+    static object SceneObject(string _command, string _member, out Type _type)
+    {
+        string[] _names = _member.Split('.');
+        _type = typeof(GameCtrl).Assembly.GetTypes().FirstOrDefault(t => t.Name == _names[0]);
+        if (_type == null || _names.Length != 2) {
+            Console.WriteLine(_command + ": no type " + _member);
+            return null;
+        }
+        object _object = Player.FindObject(_type);
+        if (_object == null) {
+            Console.WriteLine(_command + ": no object of " + _type.Name + " in the scene");
+        }
+        return _object;
     }
 
     static object Convert(string _value, Type _type)

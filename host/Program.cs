@@ -65,6 +65,9 @@ public static class Program
                 case "tap":
                     Commands.Tap(_argument);
                     break;
+                case "type":
+                    Commands.TypeText(_argument);
+                    break;
                 case "screen":
                     Commands.PrintScreen();
                     break;

@@ -45,9 +45,9 @@ public class DeveloperToolsTests
     {
         TestGame.Start(TestServer.Url);
         GameCtrlDebugger _debugger = TestGame.Find<GameCtrlDebugger>();
-        string _guid = ShopAdsSocialTests.UploadOwnSave();
-        _debugger.txt_id.text = _guid;
-        _debugger.LoadDataClicked();
+        string _guid = TestServer.UploadOwnSave();
+        Commands.TypeText("GameCtrlDebugger.txt_id " + _guid);
+        Commands.Tap("GameCtrlDebugger.LoadDataClicked");
         Assert.True(TestGame.RunUntil(() => _debugger.txt_debug.text.Contains("Downloaded data from server.")));
         Assert.Equal(_guid, _debugger.data.deviceInfo.guid);
         Assert.NotSame(GameCtrl.instance.data, _debugger.data);

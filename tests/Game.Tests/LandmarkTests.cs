@@ -1,14 +1,10 @@
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
-using Xunit.Abstractions;
 
 [Collection("game")]
 public class LandmarkTests
 {
-    readonly ITestOutputHelper output;
-    public LandmarkTests(ITestOutputHelper _output) { output = _output; }
-
     [Fact]
     public void J23_BuildCityHall()
     {
@@ -18,7 +14,6 @@ public class LandmarkTests
         GameCtrl.instance.selectedTop = 0;
         GameCtrl.instance.landmarksCtrl.Init();
         TestGame.Find<LandmarkCityHallCtrl>().BuildClicked();
-        output.WriteLine(TestGame.Log);
         Assert.Equal(60, _hall.timeLeft);
         TestGame.Data.timeGlobalBonus += 60;
         TestGame.Frames(2);
@@ -44,7 +39,6 @@ public class LandmarkTests
         LandmarkCityHallBuildingsBottomBarCtrl _bar = BuiltCityHall(21600);
         int _money = TestGame.Data.money;
         _bar.CollectClicked();
-        output.WriteLine(TestGame.Log);
         // a quarter of level 1's 5000 a day, plus 2500 before the first collection
         Assert.Equal(_money + 1250 + 2500, TestGame.Data.money);
         Assert.Equal(TestGame.Data.timeElapsed, TestGame.Data.timeAtLastTaxCollect);
@@ -68,7 +62,6 @@ public class LandmarkTests
         Assert.True(_row.btn_collect.activeSelf);
         int _crystals = _data.crystals;
         _row.CollectClicked();
-        output.WriteLine(TestGame.Log);
         Assert.Equal(_crystals + _achievement.reward, _data.crystals);
         Assert.True(_achievement.collected);
     }
@@ -110,7 +103,6 @@ public class LandmarkTests
         BuildingsLandmarks _airport = OpenLandmark("Airport");
         int _stars = _data.stars;
         TestGame.Find<LandmarkAirportCtrl>().DeliverClicked();
-        output.WriteLine(TestGame.Log);
         Assert.Equal(1, _data.storage[_metal].count);
         Assert.Equal(0, _data.storage[_produce].count);
         Assert.Equal(_stars + 2 * 10, _data.stars);
@@ -131,7 +123,6 @@ public class LandmarkTests
         }
         BuildingsLandmarks _stadium = OpenLandmark("Stadium");
         TestGame.Find<LandmarkStadiumCtrl>().BuildClicked();
-        output.WriteLine(TestGame.Log);
         Assert.Equal(2, _data.passports);
         Assert.Equal(0, _data.storage[_data.GetGoodIdByName("Burger")].count);
         Assert.Equal(90, _stadium.timeLeft);

@@ -1,5 +1,3 @@
-using System.Reflection;
-using System.Runtime.ExceptionServices;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -34,16 +32,6 @@ public class ProductionTests
         TimerCtrl.instance.DoUpdate();
         Game.selectedTop = _building;
         Game.notBuiltAreaCtrl.Init(Buildings[_building]);
-    }
-
-    /// <summary>A message the engine sends by name (a trigger, a tap on a collider).</summary>
-    static void Send(Component _target, string _message, params object[] _args)
-    {
-        try {
-            _target.GetType().GetMethod(_message, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_target, _args);
-        } catch (TargetInvocationException e) {
-            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-        }
     }
 
     static SlotCtrl Slot(int _index) { return Game.slotsAreaCtrl.transform.GetChild(_index).GetComponent<SlotCtrl>(); }
@@ -109,7 +97,7 @@ public class ProductionTests
         Game.middleAreaCtrl.Populate();
         TestGame.RunFor(0.2);
         Collider2D _beverage = Game.goodsAreaCtrl.transform.GetChild(0).GetComponent<Collider2D>();
-        Send(Slot(0), "OnTriggerEnter2D", _beverage);
+        SceneParts.Contact(Slot(0), "OnTriggerEnter2D", _beverage);
         Assert.Equal(0, Data.storage[Good("Metal")].count);
         Assert.Equal(Settings.Goods.Beverage, Data.buildingsProduction[1].bottomSlots[0].goodName);
         Assert.Equal(Game.timeForBuildingWhenStarting, Data.buildingsProduction[1].bottomSlots[0].timeLeft);
@@ -127,16 +115,16 @@ public class ProductionTests
         Game.middleAreaCtrl.Populate();
         int _stars = Data.stars;
 
-        Send(Slot(0), "OnMouseUpAsButton");
+        SceneParts.Contact(Slot(0), "OnMouseUpAsButton");
         Assert.Equal(1, Data.storage[Good("Metal")].count);
         Assert.Equal(_stars + 1, Data.stars);
         Assert.Equal(Settings.Goods.None, Data.buildingsProduction[0].bottomSlots[0].goodName);
 
-        Send(Slot(1), "OnMouseUpAsButton");
+        SceneParts.Contact(Slot(1), "OnMouseUpAsButton");
         Assert.Equal(19, Data.crystals);
         Assert.Equal(0, Data.buildingsProduction[0].bottomSlots[1].timeLeft);
 
-        Send(Slot(2), "OnMouseUpAsButton");
+        SceneParts.Contact(Slot(2), "OnMouseUpAsButton");
         Assert.Equal(19 - Buildings[0].slotCost[2], Data.crystals);
         Assert.False(Data.buildingsProduction[0].bottomSlots[2].locked);
     }
@@ -252,14 +240,14 @@ public class ProductionTests
         TimerCtrl.instance.SetGoodName(0, 0, Settings.Goods.Metal);
         Game.middleAreaCtrl.Populate();
         int _stars = Data.stars;
-        Send(Slot(0), "OnMouseUpAsButton");
+        SceneParts.Contact(Slot(0), "OnMouseUpAsButton");
         Assert.Equal(0, Data.storage[Good("Metal")].count);
         Assert.Equal(_stars, Data.stars);
         Assert.Equal(Settings.Goods.Metal, Data.buildingsProduction[0].bottomSlots[0].goodName);
         Assert.False(Game.tutorialCtrl.EndOfTutorial());  // the capacity tutorial has started
 
         Data.storage[Good("Produce")].count--;
-        Send(Slot(0), "OnMouseUpAsButton");
+        SceneParts.Contact(Slot(0), "OnMouseUpAsButton");
         Assert.Equal(1, Data.storage[Good("Metal")].count);
 
         Data.maxCapacity = 500;

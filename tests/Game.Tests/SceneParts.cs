@@ -1,5 +1,5 @@
-// What a scene file would hold and the placeholder scene lacks, added before Awake (see DESIGN.md, Tests):
-// each helper is named after what it stands for.
+// What a scene file would hold and the placeholder scene lacks, added by a test's sceneParts before
+// Awake: each helper is named after what it stands for.
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;

@@ -1,6 +1,7 @@
 // Scene parts of the mini-games: the landmark's game cards, the lucky wheel's segments, the basketball
-// camera, and the physics contacts the engine stand-in does not simulate.
+// camera and basket sprite, and the messages (contacts, taps) the engine stand-in does not send.
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using UnityEngine;
 using UnityEngine.StandIn;
 
@@ -19,9 +20,7 @@ public static partial class SceneParts
 
     /// <summary>
     /// The lucky wheel (scene 1): eight segments under wheel_goods, each a WheelGoodCtrl with a collider
-    /// child (WheelGameCtrl.cs:118, WheelArrowCtrl.cs:33), one spin curve (WheelGameCtrl.cs:78), and the
-    /// four goods every wheel offers besides the unlocked ones (the Others goods 69-72). The shortest spin
-    /// the wheel allows: no minimum turns.
+    /// child (WheelGameCtrl.cs:118, WheelArrowCtrl.cs:33). The shortest spin the wheel allows: no minimum turns.
     /// </summary>
     public static void WheelSegments()
     {
@@ -34,10 +33,6 @@ public static partial class SceneParts
             _collider.transform.SetParent(_segment.transform, false);
             _collider.AddComponent<Collider2D>();
         }
-        _wheel.animationCurves.Add(new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)));
-        for (int i = 69; i < 73; i++) {
-            _wheel.additionalGoods.Add(GameCtrl.instance.data.GetGoodSO(i));
-        }
         _wheel.minSpinTime = 0;
     }
 
@@ -47,9 +42,19 @@ public static partial class SceneParts
         Player.FindObject(typeof(CameraFollow)).gameObject.AddComponent<Camera>();
     }
 
-    /// <summary>A physics contact: the trigger message the engine would send to the script.</summary>
-    public static void Contact(MonoBehaviour _script, string _message, Collider2D _other)
+    /// <summary>The basket prefab's prize sprite: the SpriteRenderer on its Star (BasketController.cs.cs:22-26).</summary>
+    public static void BasketStarSprite()
     {
-        _script.GetType().GetMethod(_message, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(_script, new object[] { _other });
+        ((BasketPoolManager)Player.FindObject(typeof(BasketPoolManager))).basketPrefab.Star.AddComponent<SpriteRenderer>();
+    }
+
+    /// <summary>A message the engine sends to a script by name: a physics contact or a tap on its collider.</summary>
+    public static void Contact(Component _script, string _message, params object[] _args)
+    {
+        try {
+            _script.GetType().GetMethod(_message, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(_script, _args);
+        } catch (TargetInvocationException e) {
+            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+        }
     }
 }

@@ -6,16 +6,6 @@ using Xunit;
 [Collection("game")]
 public class ShopAdsSocialTests
 {
-    /// <summary>Uploads this player's save through the game's own ServerCtrl; returns its guid.</summary>
-    internal static string UploadOwnSave()
-    {
-        string _guid = TestGame.Data.deviceInfo.guid;
-        TestGame.Data.timeElapsed = 301;
-        GameCtrl.instance.serverCtrl.SaveOnServer("normal");
-        Assert.True(TestGame.RunUntil(() => File.Exists(TestServer.SavePath("local:" + _guid + ".dat"))));
-        return _guid;
-    }
-
     [Fact]
     public void J33_OpenTheShop()
     {
@@ -29,9 +19,11 @@ public class ShopAdsSocialTests
     [Fact]
     public void J34_BuyAPack_Declined()
     {
-        TestGame.Start(TestServer.Url, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.StoreItems(); } });
+        TestGame.Start(TestServer.Url, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.FreshStore(); } });
         int _crystals = TestGame.Data.crystals;
-        ShopDiamondsPanelCtrl.instance.BuyClicked("diamonds_25");
+        Commands.Tap("Purchaser.ApplyPurchase diamonds_25");
+        Assert.Equal(_crystals, TestGame.Data.crystals);
+        Commands.Tap("ShopDiamondsPanelCtrl.BuyClicked diamonds_25");
         Assert.StartsWith("Purchase Failed", MessagePanelCtrl.instance.txt_message.text);
         Assert.True(TestServer.Recorded("BUY_F_diamonds_25"));
         Assert.Equal(_crystals, TestGame.Data.crystals);
@@ -40,7 +32,7 @@ public class ShopAdsSocialTests
     [Fact]
     public void J34_BuyAPack_Paid()
     {
-        TestGame.Start(TestServer.Url, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.StoreItems(); SceneParts.SoundSources(); SceneParts.FlyingRewards(); } });
+        TestGame.Start(TestServer.Url, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.FreshStore(); SceneParts.SoundSources(); SceneParts.FlyingRewards(); } });
         int _crystals = TestGame.Data.crystals;
         StandInBilling.PayNextPurchase();
         ShopDiamondsPanelCtrl.instance.BuyClicked("diamonds_25");
@@ -53,7 +45,7 @@ public class ShopAdsSocialTests
     [Fact]
     public void ShopBuy_BannedPlayerGetsNoPurchase_OneDiamondPackIsAVideo()
     {
-        TestGame.Start(null, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.StoreItems(); SceneParts.SoundSources(); SceneParts.FlyingRewards(); } });
+        TestGame.Start(null, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.FreshStore(); SceneParts.SoundSources(); SceneParts.FlyingRewards(); } });
         int _crystals = TestGame.Data.crystals;
         string _guid = TestGame.Data.deviceInfo.guid;
         TestGame.Data.deviceInfo.guid = "BANNED_USER_ID";
@@ -143,14 +135,16 @@ public class ShopAdsSocialTests
     public void J38_VisitACity()
     {
         TestGame.Start(TestServer.Url);
-        string _visited = UploadOwnSave();
+        string _visited = TestServer.UploadOwnSave();
         string _folder = TestGame.NewFolder();
         TestGame.Start(TestServer.Url, null, _folder);
-        VisitCtrl _visit = TestGame.Find<VisitCtrl>();
-        _visit.txt_id.text = _visited;
-        _visit.LoadDataClicked();
+        Commands.TypeText("VisitCtrl.txt_id no-such-player");
+        Commands.Tap("VisitCtrl.LoadDataClicked");
+        Assert.True(TestGame.RunUntil(() => TestGame.Log.Contains("Couldn't find saved file!")));
+        Commands.TypeText("VisitCtrl.txt_id " + _visited);
+        Commands.Tap("VisitCtrl.LoadDataClicked");
         Assert.True(TestGame.RunUntil(() => TestGame.Data.deviceInfo.guid == _visited));
-        Assert.True(_visit.visitMode);
+        Assert.True(TestGame.Find<VisitCtrl>().visitMode);
 
         byte[] _save = File.ReadAllBytes(Path.Combine(_folder, "bssassets.wms"));
         TestGame.Data.tutorialIndexes.indexAllTutorials = 100;

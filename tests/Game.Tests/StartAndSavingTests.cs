@@ -32,7 +32,7 @@ public class StartAndSavingTests
         }
     }
 
-    /// <summary>A record of this event (or one starting so) from this device reached the server stand-in.</summary>
+    /// <summary>Every tutorial done, as SaveData's guard asks before it overwrites a save.</summary>
     static void TutorialsDone(DataCtrl _data)
     {
         _data.tutorialIndexes.indexAllTutorials = TutorialData.instance.allTutorials.Count;

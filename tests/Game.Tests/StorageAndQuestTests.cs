@@ -1,14 +1,10 @@
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
-using Xunit.Abstractions;
 
 [Collection("game")]
 public class StorageAndQuestTests
 {
-    readonly ITestOutputHelper output;
-    public StorageAndQuestTests(ITestOutputHelper _output) { output = _output; }
-
     [Fact]
     public void J28_IncreaseCapacity()
     {
@@ -21,7 +17,6 @@ public class StorageAndQuestTests
         int _needed = _capacity / 100 + 1;
         GameCtrl.instance.panelStorageCtrl.ShowIncreaseStoragePanel();
         TestGame.Find<IncreaseStoragePanelCtrl>().UpgradeClicked();
-        output.WriteLine(TestGame.Log);
         for (int i = 70; i < 73; i++) {
             Assert.Equal(5 - _needed, _data.storage[i].count);
         }
@@ -36,7 +31,6 @@ public class StorageAndQuestTests
         _data.storage[3].count = 4;
         GameCtrl.instance.panelStorageCtrl.ShowNewSalePanel(1);
         TestGame.Find<NewSalePanelCtrl>().PutOnSale();
-        output.WriteLine(TestGame.Log);
         SaleSlots _slot = _data.saleSlots[1];
         Assert.Equal(3, _data.storage[3].count);
         Assert.Equal(_data.storage[3].name, _slot.goodName);
@@ -58,7 +52,6 @@ public class StorageAndQuestTests
         SaleSlotCtrl _slot = TestGame.Find<SellResourcesPanelCtrl>().slots.transform.GetChild(2).GetComponent<SaleSlotCtrl>();
         Assert.True(_slot.btn_onSaleReady.activeSelf);
         _slot.CollectClicked();
-        output.WriteLine(TestGame.Log);
         Assert.Equal(_money + 120, _data.money);
         Assert.Equal(Settings.Goods.None, _data.saleSlots[2].goodName);
         Assert.Equal(0, _data.saleSlots[2].money);
@@ -78,7 +71,6 @@ public class StorageAndQuestTests
         QuestItem _row = QuestRow(0);
         Assert.True(_row.btnGoTo.activeSelf);
         _row.GoToClicked();
-        output.WriteLine(TestGame.Log);
         Assert.Equal(2, GameCtrl.instance.selectedLeft);
         Assert.True(TestGame.Find<ResidencyCtrl>().gameObject.activeInHierarchy);
         Assert.Equal(-1, GameCtrl.instance.buildingToHighlight);
@@ -99,7 +91,6 @@ public class StorageAndQuestTests
         QuestItem _row = QuestRow(1);
         Assert.True(_row.btnComplete.activeSelf);
         _row.CompleteClicked();
-        output.WriteLine(TestGame.Log);
         Assert.Equal(1, _data.storage[_beverage].count);
         Assert.Equal(_stars + 15, _data.stars);
         Assert.Equal(_money + 150, _data.money);

@@ -118,6 +118,16 @@ public static class TestServer
 
     public static string SavePath(string _name) { return Path.Combine(DataPath, "saves", _name); }
 
+    /// <summary>Uploads this player's save through the game's own ServerCtrl; returns its guid.</summary>
+    public static string UploadOwnSave()
+    {
+        string _guid = TestGame.Data.deviceInfo.guid;
+        TestGame.Data.timeElapsed = 301;
+        GameCtrl.instance.serverCtrl.SaveOnServer("normal");
+        Assert.True(TestGame.RunUntil(() => File.Exists(SavePath("local:" + _guid + ".dat"))));
+        return _guid;
+    }
+
     static void Start()
     {
         var _listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -57,7 +58,7 @@ public class TutorialAndMiniGameTests
     {
         TestGame.Start(null, () => {
             if (SceneParts.MainSceneFirstBuilt) { SceneParts.SoundSources(); SceneParts.FlyingRewards(); }
-            if (Scene == 2) { SceneParts.BasketballCamera(); }
+            if (Scene == 2) { SceneParts.BasketballCamera(); SceneParts.BasketStarSprite(); }
         });
         DataCtrl _before = TestGame.Data;
         int _money = _before.money, _stars = _before.stars, _crystals = _before.crystals;
@@ -66,12 +67,24 @@ public class TutorialAndMiniGameTests
         GameManager _game = TestGame.Find<GameManager>();
         _game.gameTimer = 0.5f;
         _game.Play();
-        ScoreManager.Instance.moneyEarned = 40;
-        ScoreManager.Instance.starsEarned = 1;
-        ScoreManager.Instance.crystalsEarned = 2;
-        Assert.True(TestGame.RunUntil(() => Scene == 0 && GameCtrl.wheelRewardsCtrl.Count == 0 && TestGame.Data.crystals != _crystals, 5));
-        Assert.Equal(_money + 40, TestGame.Data.money);
-        Assert.Equal(_stars + 1, TestGame.Data.stars);
-        Assert.Equal(_crystals + 2, TestGame.Data.crystals);
+        TestGame.Frames(1);
+        BasketPoolManager _pool = TestGame.Find<BasketPoolManager>();
+        BallController _ball = TestGame.Find<BallController>();
+        _ball.rb.velocity = new Vector2(0f, -1f);
+        Dictionary<Settings.MiniGameReward, int> _prizes = new Dictionary<Settings.MiniGameReward, int> {
+            { Settings.MiniGameReward.MONEY, 0 }, { Settings.MiniGameReward.STAR, 0 }, { Settings.MiniGameReward.CRYSTAL, 0 },
+        };
+        foreach (BasketController _basket in _pool.gameObject.GetComponentsInChildren<BasketController>()) {
+            if (_basket == _pool.basketPrefab) {
+                continue;
+            }
+            _prizes[_basket.type] += _basket.number;
+            SceneParts.Contact(_ball, "OnTriggerEnter2D", _basket.coll);
+        }
+        Assert.True(TestGame.RunUntil(() => GameCtrl.wheelRewardsCtrl.Count > 0, 5));
+        Assert.True(TestGame.RunUntil(() => Scene == 0 && GameCtrl.wheelRewardsCtrl.Count == 0, 5));
+        Assert.Equal(_money + _prizes[Settings.MiniGameReward.MONEY], TestGame.Data.money);
+        Assert.Equal(_stars + _prizes[Settings.MiniGameReward.STAR], TestGame.Data.stars);
+        Assert.Equal(_crystals + _prizes[Settings.MiniGameReward.CRYSTAL], TestGame.Data.crystals);
     }
 }
