@@ -1,6 +1,6 @@
-// Part of the Unity engine stand-in: builds a scene from the build list without a scene file (DESIGN.md,
-// "Scenes: loading without scene files"): root objects, blank placeholders for serialized references,
-// values from Data/<TypeName>.json, then Awake/OnEnable and sceneLoaded.
+// Part of the Unity engine stand-in: builds a scene from the build list without a scene file: root
+// objects, blank placeholders for serialized references, values from Data/<TypeName>.json, then
+// Awake/OnEnable and sceneLoaded.
 using System;
 using System.Collections;
 using System.Collections.Generic;
