@@ -22,15 +22,15 @@ public static class Commands
             Console.WriteLine("tap: a purchase is applied only by the billing's answer or the server's gift");
             return;
         }
-        string[] _names = _parts[0].Split('.');
         Type _type;
-        object _object = SceneObject("tap", _parts[0], out _type);
+        string _member;
+        object _object = SceneObject("tap", _parts[0], out _type, out _member);
         if (_object == null) {
             return;
         }
         int _count = _parts.Length > 1 ? 1 : 0;
         MethodInfo _method = _type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
-            .FirstOrDefault(m => m.Name == _names[1] && m.GetParameters().Length == _count);
+            .FirstOrDefault(m => m.Name == _member && m.GetParameters().Length == _count);
         if (_method == null) {
             Console.WriteLine("tap: no method " + _parts[0] + " with " + _count + " argument(s)");
             return;
@@ -49,11 +49,12 @@ public static class Commands
     {
         string[] _parts = _target.Split(' ', 2);
         Type _type;
-        object _object = SceneObject("type", _parts[0], out _type);
+        string _member;
+        object _object = SceneObject("type", _parts[0], out _type, out _member);
         if (_object == null) {
             return;
         }
-        FieldInfo _field = _type.GetField(_parts[0].Split('.')[1]);
+        FieldInfo _field = _type.GetField(_member);
         if (_field == null || _field.FieldType != typeof(TMPro.TMP_InputField)) {
             Console.WriteLine("type: no input field " + _parts[0]);
             return;
@@ -61,13 +62,15 @@ public static class Commands
         ((TMPro.TMP_InputField)_field.GetValue(_object)).text = _parts.Length > 1 ? _parts[1] : "";
     }
 
-    /// <summary>The scene's object of the type named before the dot of "Type.member", or null with a message.</summary>
-    static object SceneObject(string _command, string _member, out Type _type)
+    /// <summary>The scene's object of the type named before the dot of "Type.member", or null with a message;
+    /// _member is the name after the dot.</summary>
+    static object SceneObject(string _command, string _target, out Type _type, out string _member)
     {
-        string[] _names = _member.Split('.');
+        string[] _names = _target.Split('.');
         _type = typeof(GameCtrl).Assembly.GetTypes().FirstOrDefault(t => t.Name == _names[0]);
-        if (_type == null || _names.Length != 2) {
-            Console.WriteLine(_command + ": no type " + _member);
+        _member = _names.Length == 2 ? _names[1] : null;
+        if (_type == null || _member == null) {
+            Console.WriteLine(_command + ": no type " + _target);
             return null;
         }
         object _object = Player.FindObject(_type);

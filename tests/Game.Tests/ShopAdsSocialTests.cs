@@ -19,7 +19,7 @@ public class ShopAdsSocialTests
     [Fact]
     public void J34_BuyAPack_Declined()
     {
-        TestGame.Start(TestServer.Url, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.FreshStore(); } });
+        TestGame.Start(TestServer.Url);
         int _crystals = TestGame.Data.crystals;
         Commands.Tap("Purchaser.ApplyPurchase diamonds_25");
         Assert.Equal(_crystals, TestGame.Data.crystals);
@@ -32,7 +32,7 @@ public class ShopAdsSocialTests
     [Fact]
     public void J34_BuyAPack_Paid()
     {
-        TestGame.Start(TestServer.Url, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.FreshStore(); SceneParts.SoundSources(); SceneParts.FlyingRewards(); } });
+        TestGame.Start(TestServer.Url, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.SoundSources(); SceneParts.FlyingRewards(); } });
         int _crystals = TestGame.Data.crystals;
         StandInBilling.PayNextPurchase();
         ShopDiamondsPanelCtrl.instance.BuyClicked("diamonds_25");
@@ -45,7 +45,7 @@ public class ShopAdsSocialTests
     [Fact]
     public void ShopBuy_BannedPlayerGetsNoPurchase_OneDiamondPackIsAVideo()
     {
-        TestGame.Start(null, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.FreshStore(); SceneParts.SoundSources(); SceneParts.FlyingRewards(); } });
+        TestGame.Start(null, () => { if (SceneParts.MainSceneFirstBuilt) { SceneParts.SoundSources(); SceneParts.FlyingRewards(); } });
         int _crystals = TestGame.Data.crystals;
         string _guid = TestGame.Data.deviceInfo.guid;
         TestGame.Data.deviceInfo.guid = "BANNED_USER_ID";

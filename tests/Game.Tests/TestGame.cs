@@ -4,6 +4,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -30,6 +31,9 @@ public static class TestGame
     {
         Player.Reset();
         GameCtrl.wheelRewardsCtrl.Clear();
+        // Purchaser keeps its store in statics; a fresh app sets it up anew.
+        typeof(Purchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(Purchaser).GetField("m_StoreExtensionProvider", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", _dataPath ?? NewFolder());
         Environment.SetEnvironmentVariable("GAME_SERVER", _server);
         log = new StringWriter();
