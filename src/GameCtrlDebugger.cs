@@ -52,6 +52,10 @@ public class GameCtrlDebugger : MonoBehaviour
         txt_debug.text += "\nCouldn't find saved file!";
         Debug.Log("Couldn't find saved file!");
       }
+      else
+      {
+        txt_debug.text += "\nError loading from server: " + File.error;
+      }
     }
     else
     {
@@ -62,6 +66,7 @@ public class GameCtrlDebugger : MonoBehaviour
       {
         // Deserialize the downloaded data.
         BinaryFormatter bf = new BinaryFormatter();
+        bf.Binder = new SaveDataBinder();
         Stream stream = new MemoryStream(File.bytes);
         data = (DataCtrl)bf.Deserialize(stream);
         stream.Close();

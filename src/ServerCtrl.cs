@@ -202,6 +202,13 @@ public class ServerCtrl : MonoBehaviour
                 return;
             }
         }
+        if (recordSettings.mini_games == false)
+        {
+            if (_event.Contains("mini_game_"))
+            {
+                return;
+            }
+        }
         if (recordSettings.collect_money == false)
         {
             if (_event.Contains("city_hall_"))
@@ -368,7 +375,7 @@ public class ServerCtrl : MonoBehaviour
 
     public IEnumerator LoadFromServerCoroutine(string _url)
     {
-        WWW www = new WWW(_url);
+        using WWW www = new WWW(_url);
         yield return www;
 
         if (www.error != null)
@@ -435,7 +442,7 @@ public class ServerCtrl : MonoBehaviour
     {
         dataFilePath = Path.Combine(Application.persistentDataPath, "bssassets.wms");
 
-        WWW localFile = new WWW("file:///" + dataFilePath);
+        using WWW localFile = new WWW("file:///" + dataFilePath);
         yield return localFile;
 
         // Create a form object for uploading the save file to the server
@@ -464,8 +471,15 @@ public class ServerCtrl : MonoBehaviour
         form.AddField("filename", fileName + ".dat");
         form.AddField("action", "level_upload");
         form.AddBinaryData("file", localFile.bytes);
-        WWW www = new WWW(uploadPath_PHP, form);
+        using WWW www = new WWW(uploadPath_PHP, form);
         yield return www;
+
+        if (www.error != null)
+        {
+            // Not saved on the server: the next save uploads again.
+            lastTimeSavedOnServer = 0;
+            GameCtrl.instance.messagePanelCtrl.Show("Please check your Internet connection!", 1f);
+        }
 
         if (type == "force")
         {

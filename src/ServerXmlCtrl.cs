@@ -131,8 +131,13 @@ public class ServerXmlCtrl : MonoBehaviour {
 
         if (www.error == null) {
             string xmlString = www.text;
-            XMLData.LoadXml (xmlString);
-            XMLNode = XMLData.FirstChild;
+            // A body that is not XML leaves the embedded settings in use.
+            try {
+                XMLData.LoadXml (xmlString);
+                XMLNode = XMLData.FirstChild;
+            } catch (XmlException e) {
+                Debug.LogError (e.Message);
+            }
         }else{
             Debug.LogError (www.error);
         }

@@ -34,6 +34,7 @@ public class SessionCtrl : MonoBehaviour
     public void CloudDataLoaded(byte[] bytes)
     {
         BinaryFormatter bf = new BinaryFormatter();
+        bf.Binder = new SaveDataBinder();
         Stream stream = new MemoryStream(bytes);
 
         cloudData = (DataCtrl)bf.Deserialize(stream);

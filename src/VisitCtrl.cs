@@ -55,7 +55,7 @@ public class VisitCtrl : MonoBehaviour {
 
 	public IEnumerator LoadFromServerCoroutine(string _url)
 	{
-		WWW www = new WWW(_url);
+		using WWW www = new WWW(_url);
 		yield return www;
 		if (www.error != null)
 		{
@@ -71,6 +71,7 @@ public class VisitCtrl : MonoBehaviour {
 			{
 				visitMode = true;
 				BinaryFormatter bf = new BinaryFormatter();
+				bf.Binder = new SaveDataBinder();
 
 				Stream stream = new MemoryStream(www.bytes);
 				GameCtrl.instance.data = (DataCtrl)bf.Deserialize(stream);

@@ -79,9 +79,13 @@ public class StartAndSavingTests
         TestGame.RunFor(0.3);
         Assert.False(File.Exists(_upload));
 
-        // 400 s played: the upload is due
+        // 400 s played: the upload is due; offline it fails, and the next save uploads
         _data.oldTimestamp -= 400;
         TestGame.Frames(1);
+        System.Environment.SetEnvironmentVariable("GAME_SERVER", null);
+        Player.Pause(true);
+        Assert.True(TestGame.RunUntil(() => GameCtrl.instance.messagePanelVisible, 3));
+        System.Environment.SetEnvironmentVariable("GAME_SERVER", TestServer.Url);
         Player.Pause(true);
         Assert.True(TestGame.RunUntil(() => SavedMoney(_upload) == 12345));
         using (var _client = new System.Net.Http.HttpClient()) {
@@ -114,6 +118,22 @@ public class StartAndSavingTests
         Assert.Equal("1;", _data.giveBonusFromServer);
         Assert.True(_game.use_banners);
         Assert.True(_game.serverCtrl.recordSettings.quests);
+        Assert.Contains("[Appodeal stand-in] initialize", TestGame.Log);
+    }
+
+    [Fact]
+    public void SettingsThatAreNotXmlKeepTheBuiltInOnes()
+    {
+        // offline at the start, so the start's own settings are done before these
+        TestGame.Start();
+        System.Environment.SetEnvironmentVariable("GAME_SERVER", TestServer.Url);
+        File.WriteAllText(TestServer.SavePath("portal.html"), "<html><body>Sign in<br></body></html>");
+        ServerXmlCtrl.instance.xmlURL = "https://settings.example/saves/portal.html";
+        TestGame.Data.currentLevel = 3;
+        TestGame.Data.gdprChoice = Settings.GDPRChoices.YES;
+        GameCtrl.instance.use_banners = false;
+        ServerXmlCtrl.instance.Init();
+        Assert.True(TestGame.RunUntil(() => GameCtrl.instance.use_banners, 3));
         Assert.Contains("[Appodeal stand-in] initialize", TestGame.Log);
     }
 
