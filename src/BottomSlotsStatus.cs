@@ -22,7 +22,8 @@ public class BottomSlotsStatus
     {
         if (goodName != Settings.Goods.None)
         {
-            if (timeLeft > 0)
+            // A negative start, where the bonus already exceeds the good's time, is clamped too.
+            if (timeLeft != 0)
             {
                 // Elapsed comes only from the time last passed to SetCurrentTime, so the remaining
                 // time only moves after SetCurrentTime is called again.

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -106,11 +107,11 @@ public class BuildingsIndustry
         int secondPart = 0;
         // Splits the text of level on '.' and compares the two sides as whole numbers, e.g. 3.2
         // gives 3 and 2, so it may still go up.
-        int.TryParse(level.ToString().Split('.')[0], out firstPart);
+        int.TryParse(level.ToString(CultureInfo.InvariantCulture).Split('.')[0], out firstPart);
 
-        if (level.ToString().Split('.').Length > 1)
+        if (level.ToString(CultureInfo.InvariantCulture).Split('.').Length > 1)
         {
-            int.TryParse(level.ToString().Split('.')[1], out secondPart);
+            int.TryParse(level.ToString(CultureInfo.InvariantCulture).Split('.')[1], out secondPart);
         }
 
         if (firstPart > secondPart)

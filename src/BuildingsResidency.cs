@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -100,11 +101,11 @@ public class BuildingsResidency
         int firstPart = 0;
         int secondPart = 0;
         // Splits the text of level on '.', e.g. 5.3 gives 5 and 3.
-        int.TryParse(level.ToString().Split('.')[0], out firstPart);
+        int.TryParse(level.ToString(CultureInfo.InvariantCulture).Split('.')[0], out firstPart);
 
-        if (level.ToString().Split('.').Length > 1)
+        if (level.ToString(CultureInfo.InvariantCulture).Split('.').Length > 1)
         {
-            int.TryParse(level.ToString().Split('.')[1], out secondPart);
+            int.TryParse(level.ToString(CultureInfo.InvariantCulture).Split('.')[1], out secondPart);
         }
 
         if (firstPart > secondPart)

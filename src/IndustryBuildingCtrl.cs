@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.Analytics;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using TMPro;
 using System.Collections;
 using DG.Tweening;
@@ -92,7 +93,7 @@ public class IndustryBuildingCtrl : MonoBehaviour
         {
             time = TimerCtrl.instance.GetIndustryTimeLeft(id);
             txt_time.text = GF.instance.FormatTime(Mathf.CeilToInt(time));
-            slider_time.value = buildingSO.buildTime - time;
+            slider_time.value = slider_time.maxValue - time;
 
             // This relies on TimerCtrl returning exactly 0 when done. Any other non-positive value
             // would keep the building state.
@@ -739,9 +740,9 @@ public class IndustryBuildingCtrl : MonoBehaviour
         if (GameCtrl.instance.ArePanelsOpen())
             return;
 
-        // cr is null if the press started while panels were open, and StopCoroutine would then be
-        // given null.
-        StopCoroutine(cr);
+        // cr is null if the press started while panels were open.
+        if (cr != null)
+            StopCoroutine(cr);
         HideDetails();
 
         // In clickWillUpgrade mode, releasing jumps straight to the next whole level and reveals
@@ -866,7 +867,8 @@ public class IndustryBuildingCtrl : MonoBehaviour
     void SetSliderMinAndMax()
     {
         slider_time.minValue = 0;
-        slider_time.maxValue = buildingSO.buildTime;
+        // Early player levels build in the shorter starting time, as BuildClicked sets it.
+        slider_time.maxValue = data.currentLevel <= GameCtrl.instance.maxLevelTimeBoost ? GameCtrl.instance.timeForBuildingWhenStarting : buildingSO.buildTime;
     }
 
     void PopulateBeforeBuilt()
@@ -923,7 +925,7 @@ public class IndustryBuildingCtrl : MonoBehaviour
         float curr_fl = Mathf.FloorToInt(fl);
         // TryParse builds the fraction from the digits of the whole level. 4 gives 0.4 and 12
         // gives 0.12, so bands of two-digit levels span a smaller fraction.
-        float.TryParse("0." + curr_fl, out tempValue);
+        float.TryParse("0." + curr_fl, NumberStyles.Float, CultureInfo.InvariantCulture, out tempValue);
         float max_fl = curr_fl + tempValue;
         slider.minValue = curr_fl;
         slider.maxValue = max_fl;
@@ -980,7 +982,7 @@ public class IndustryBuildingCtrl : MonoBehaviour
         float fl = dataBuilding.level;
         float curr_fl = Mathf.FloorToInt(fl);
         float next_fl = Mathf.FloorToInt(fl);
-        float.TryParse("0." + next_fl, out tempValue);
+        float.TryParse("0." + next_fl, NumberStyles.Float, CultureInfo.InvariantCulture, out tempValue);
         float max_fl = next_fl + tempValue;
         slider.minValue = next_fl;
         slider.maxValue = max_fl;
@@ -1138,13 +1140,12 @@ public class IndustryBuildingCtrl : MonoBehaviour
             float th = -1;
 
 
-            // This depends on float.ToString using '.' as the decimal separator. Under a culture
-            // with a comma separator there is only one part, and this returns false.
-            string[] parts = lvl.ToString().Split('.');
+            // The level is written with '.' as the decimal separator, whatever the culture.
+            string[] parts = lvl.ToString(CultureInfo.InvariantCulture).Split('.');
 
             if (parts.Length > 1)
             {
-                float.TryParse(lvl.ToString().Split('.')[1], out th);
+                float.TryParse(lvl.ToString(CultureInfo.InvariantCulture).Split('.')[1], out th);
             }
 
             return Mathf.Approximately(thz, th);

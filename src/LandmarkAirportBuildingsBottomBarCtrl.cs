@@ -75,8 +75,7 @@ public class LandmarkAirportBuildingsBottomBarCtrl : MonoBehaviour
     {
         for (int i = 0; i < allNeeds.needs.Count; i++)
         {
-            need = needs[i].GetComponent<NeedBuildingPrefab>();
-            need.UpdateStorage();
+            data.UpdateStorage(data.GetGoodIdByName(allNeeds.needs[i].name.ToString()), -allNeeds.needs[i].count);
         }
 
         // stars

@@ -62,16 +62,13 @@ public class LandmarkBusinessCenterBuildingsBottomBarCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Indexes needs by allNeeds.needs, so the needs_content list must have at least as many
-    /// children as there are needs.
+    /// Takes every need from storage, also those beyond the slots that PopulateNeeds shows.
     /// </summary>
     public void UpdateStorage()
     {
         for (int i = 0; i < allNeeds.needs.Count; i++)
         {
-            need = needs[i].GetComponent<NeedBuildingPrefab>();
-
-            need.UpdateStorage();
+            data.UpdateStorage(data.GetGoodIdByName(allNeeds.needs[i].name.ToString()), -allNeeds.needs[i].count);
         }
 
         data.UpdateStars(allNeeds.stars);

@@ -79,10 +79,8 @@ public class LandmarkStadiumBuildingsBottomBarCtrl : MonoBehaviour
         //Needs
         for (int i = 0; i < allNeeds.needs.Count; i++)
         {
-            // Relies on needs having at least as many slots as allNeeds.needs, so Init must run
-            // first.
-            need = needs[i].GetComponent<NeedBuildingPrefab>();
-            need.UpdateStorage();
+            // Every need is taken, also those beyond the slots that PopulateNeeds shows.
+            data.UpdateStorage(data.GetGoodIdByName(allNeeds.needs[i].name.ToString()), -allNeeds.needs[i].count);
         }
 
         //Stars

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
@@ -69,9 +70,9 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
         if (isBuilding) {
             time = TimerCtrl.instance.GetResidencyTimeLeft(id);
             txt_time.text = GF.instance.FormatTime((int) Mathf.Ceil(time));
-            // The slider runs from 0 to buildTime (see SetSliderMinAndMax), so it fills as the
-            // remaining time falls.
-            slider_time.value = buildingSO.buildTime - time;
+            // The slider runs from 0 to the build's time (see SetSliderMinAndMax), so it fills as
+            // the remaining time falls.
+            slider_time.value = slider_time.maxValue - time;
 
             // This is an exact float comparison, so completion fires only once the timer reports
             // exactly zero.
@@ -388,15 +389,14 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
         }
         else {
             if (buildingSO.costMoney != 0) {
-                // Retrying from the shortfall panel goes through BuildClicked. It charges and
-                // computes buildingPrice the same way.
-                NotEnoughMoneyPanel.instance.Show(buildingPrice - data.money, BuildClicked, "money");
+                // Retrying from the shortfall panel goes through UpgradeClicked again.
+                NotEnoughMoneyPanel.instance.Show(buildingPrice - data.money, UpgradeClicked, "money");
             }
             else if (buildingSO.costCrystals != 0) {
                 GameCtrl.instance.shopPanelCtrl.Show();
             }
             else if (buildingSO.costPassports != 0) {
-                NotEnoughMoneyPanel.instance.Show(buildingPrice - data.passports, BuildClicked, "passports");
+                NotEnoughMoneyPanel.instance.Show(buildingPrice - data.passports, UpgradeClicked, "passports");
             }
         }
     }
@@ -628,7 +628,7 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
     public void BuildingPointerUp() {
         if (GameCtrl.instance.ArePanelsOpen()) { return; }
 
-        StopCoroutine(cr);
+        if (cr != null) { StopCoroutine(cr); }
         HideDetails();
 
         if (GameCtrl.instance.clickWillUpgrade && dataBuilding.level < 20) {
@@ -714,7 +714,8 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
 
     void SetSliderMinAndMax() {
         slider_time.minValue = 0;
-        slider_time.maxValue = (float)buildingSO.buildTime;
+        // Early player levels build in the shorter starting time, as BuildClicked sets it.
+        slider_time.maxValue = (float)(data.currentLevel <= GameCtrl.instance.maxLevelTimeBoost ? GameCtrl.instance.timeForBuildingWhenStarting : buildingSO.buildTime);
     }
 
     void PopulateBeforeBuilt() {
@@ -759,7 +760,7 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
         float endLvl = Mathf.FloorToInt(lvlFloat);
         // The slider maximum puts the stage number after the decimal point. For example, level 4.x
         // spans 4 to 4.4 and level 12.x spans 12 to 12.12.
-        float.TryParse("0." + endLvl, out fraction);
+        float.TryParse("0." + endLvl, NumberStyles.Float, CultureInfo.InvariantCulture, out fraction);
         float newEndLvl = endLvl + fraction;
         slider.minValue = endLvl;
         slider.maxValue = newEndLvl;
@@ -804,7 +805,7 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
         // Both ends equal the current whole level, so both labels read the same value.
         float startLvl = Mathf.FloorToInt(lvlFloat);
         float endLvl = Mathf.FloorToInt(lvlFloat);
-        float.TryParse("0." + endLvl, out fraction);
+        float.TryParse("0." + endLvl, NumberStyles.Float, CultureInfo.InvariantCulture, out fraction);
         float newEndLvl = endLvl + fraction;
         slider.minValue = endLvl;
         slider.maxValue = newEndLvl;
@@ -920,8 +921,8 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
         // The digits after the point are parsed as an integer and compared with the stage. For
         // example, "5.5" is true and "5.3" is false. With no decimal point the fraction stays at
         // -1, so the result is false.
-        if (lvlFloat.ToString().Split('.').Length > 1) {
-            float.TryParse(lvlFloat.ToString().Split('.')[1], out fraction);
+        if (lvlFloat.ToString(CultureInfo.InvariantCulture).Split('.').Length > 1) {
+            float.TryParse(lvlFloat.ToString(CultureInfo.InvariantCulture).Split('.')[1], out fraction);
         }
         return Mathf.Approximately(roundedTemp, fraction);
     }

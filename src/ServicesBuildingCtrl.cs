@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
@@ -85,9 +86,9 @@ public class ServicesBuildingCtrl : MonoBehaviour
             // card only mirrors it.
             time = TimerCtrl.instance.GetServicesTimeLeft(id);
             txt_time.text = GF.instance.FormatTime((int)Mathf.Ceil(time));
-            // Slider range is 0..buildTime (SetSliderMinAndMax), so value is time already elapsed:
-            // buildTime 600 with 150 left shows 450.
-            slider_time.value = buildingSO.buildTime - time;
+            // Slider range is 0..the build's time (SetSliderMinAndMax), so value is time already
+            // elapsed: 600 with 150 left shows 450.
+            slider_time.value = slider_time.maxValue - time;
             // Exact zero comparison: completion fires only when the timer reports exactly 0.
             if (time == 0)
             {
@@ -426,7 +427,7 @@ public class ServicesBuildingCtrl : MonoBehaviour
         {
             if (buildingSO.costMoney != 0)
             {
-                NotEnoughMoneyPanel.instance.Show(buildingPrice - data.money, BuildClicked, "money");
+                NotEnoughMoneyPanel.instance.Show(buildingPrice - data.money, UpgradeClicked, "money");
             }
             else
             {
@@ -648,9 +649,9 @@ public class ServicesBuildingCtrl : MonoBehaviour
     public void BuildingPointerUp()
     {
         if (GameCtrl.instance.ArePanelsOpen()) return;
-        // cr is only set by BuildingPointerDown; StopCoroutine with a null handle throws, so this
-        // relies on a matching press.
-        StopCoroutine(cr);
+        // cr is only set by BuildingPointerDown, and stays null after a press made while panels
+        // were open.
+        if (cr != null) StopCoroutine(cr);
         HideDetails();
         if (GameCtrl.instance.clickWillUpgrade && dataBuilding.level < 20)
         {
@@ -763,7 +764,8 @@ public class ServicesBuildingCtrl : MonoBehaviour
     void SetSliderMinAndMax()
     {
         slider_time.minValue = 0;
-        slider_time.maxValue = buildingSO.buildTime;
+        // Early player levels build in the shorter starting time, as BuildClicked sets it.
+        slider_time.maxValue = data.currentLevel <= GameCtrl.instance.maxLevelTimeBoost ? GameCtrl.instance.timeForBuildingWhenStarting : buildingSO.buildTime;
     }
 
     void PopulateBeforeBuilt()
@@ -796,7 +798,7 @@ public class ServicesBuildingCtrl : MonoBehaviour
         float start = Mathf.FloorToInt(mLevel);
          // For start 10 the string is "0.10", that is 0.1, which is why IsAtEndOfLevel checks
          // 10.1, 20.2 and 30.3 outright.
-         float.TryParse("0." + start, out a);
+         float.TryParse("0." + start, NumberStyles.Float, CultureInfo.InvariantCulture, out a);
          float sEnd = start + a;
         
         slider.minValue = start;
@@ -828,7 +830,7 @@ public class ServicesBuildingCtrl : MonoBehaviour
         float end = Mathf.FloorToInt(mLevel);
         float start = Mathf.FloorToInt(mLevel);
 
-        float.TryParse("0." + start, out a);
+        float.TryParse("0." + start, NumberStyles.Float, CultureInfo.InvariantCulture, out a);
         float sEnd = start + a;
 
         slider.minValue = start;
@@ -922,11 +924,11 @@ public class ServicesBuildingCtrl : MonoBehaviour
         
         float mWholePart = Mathf.FloorToInt(mLevel);
         float mListNumberInParts = -1;
-        // Relies on ToString using '.' for decimals; with no fraction the part stays -1 and never
+        // The level is written with '.' for decimals; with no fraction the part stays -1 and never
         // matches.
-        if (mLevel.ToString().Split('.').Length > 1)
+        if (mLevel.ToString(CultureInfo.InvariantCulture).Split('.').Length > 1)
         {
-            float.TryParse(mLevel.ToString().Split('.')[1], out mListNumberInParts);
+            float.TryParse(mLevel.ToString(CultureInfo.InvariantCulture).Split('.')[1], out mListNumberInParts);
         }
         return Mathf.Approximately(mWholePart, mListNumberInParts);
     }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using TMPro;
 
@@ -33,13 +34,12 @@ public class TimeBonusButtons : MonoBehaviour {
 
 	/// <summary>
 	/// Builds a level from the value rounded up, written as "n.n"; for example 2.3 becomes 3 and
-	/// then 3.3. When the parse gives 0, such as for a value of 0, the level is 1. The parse
-	/// depends on the culture's decimal separator.
+	/// then 3.3. When the parse gives 0, such as for a value of 0, the level is 1.
 	/// </summary>
 	private float GetLevelBeforeUpgrade(float value){
 		float newLevel = 0;
 		int intValue = Mathf.CeilToInt(value);
-		float.TryParse(intValue + "." + intValue, out newLevel);
+		float.TryParse(intValue + "." + intValue, NumberStyles.Float, CultureInfo.InvariantCulture, out newLevel);
 		if (newLevel == 0){
 			newLevel = 1;
 		}

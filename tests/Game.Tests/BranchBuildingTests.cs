@@ -91,9 +91,14 @@ public class BranchBuildingTests
         DataCtrl _data = TestGame.Data;
         GameCtrl.instance.residencyCtrl.Show();
         int _money = _data.money;
-        Tiles<ResidencyBuildingCtrl>(GameCtrl.instance.residencyBuildingsPanel.buildingsGO)[0].BuildClicked();
+        ResidencyBuildingCtrl _tile = Tiles<ResidencyBuildingCtrl>(GameCtrl.instance.residencyBuildingsPanel.buildingsGO)[0];
+        _tile.BuildClicked();
         Assert.Equal(_money - 200, _data.money);
         Assert.True(_data.buildingsResidency[0].timeLeft > 0);
+        // an early level builds in the starting time, and the bar spans it
+        TestGame.Frames(1);
+        Assert.Equal(GameCtrl.instance.timeForBuildingWhenStarting, _tile.slider_time.maxValue);
+        Assert.InRange(_tile.slider_time.value, 0f, 1f);
     }
 
     [Fact]
@@ -125,6 +130,36 @@ public class BranchBuildingTests
         Assert.Equal(12, _data.stars);
         Assert.Equal(_money + 150, _data.money);
         Assert.Equal(1.1f, _data.buildingsServices[0].level);
+    }
+
+    [Fact]
+    public void SubLevelsReadTheSameInACommaCulture()
+    {
+        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.LeftBarButtons(); SceneParts.IndustryTiles(1); SceneParts.ResidencyTiles(1); SceneParts.ServicesTiles(1); });
+        DataCtrl _data = TestGame.Data;
+        TestGame.InCommaCulture(() => {
+            // the end of level 2 offers the upgrade
+            _data.buildingsIndustry[0].level = 2.2f;
+            _data.buildingsResidency[0].level = 2.2f;
+            _data.buildingsServices[0].level = 2.1f;
+            GameCtrl.instance.industryCtrl.Show();
+            Assert.True(Tiles<IndustryBuildingCtrl>(GameCtrl.instance.industryBuildingsPanel.buildingsGO)[0].btn_upgrade.gameObject.activeSelf);
+            GameCtrl.instance.residencyCtrl.Show();
+            Assert.True(Tiles<ResidencyBuildingCtrl>(GameCtrl.instance.residencyBuildingsPanel.buildingsGO)[0].btn_upgrade.gameObject.activeSelf);
+            // within level 2 the bar spans 2 to 2.2, the end of the level
+            GameCtrl.instance.servicesCtrl.Show();
+            ServicesBuildingCtrl _service = Tiles<ServicesBuildingCtrl>(GameCtrl.instance.servicesBuildingsPanel.buildingsGO)[0];
+            Assert.Equal(2.2f, _service.slider.maxValue);
+            _data.buildingsServices[0].level = 2.2f;
+            GameCtrl.instance.servicesCtrl.Show();
+            Assert.True(_service.btn_upgrade.gameObject.activeSelf);
+
+            TimeBonusButtons _buttons = TestGame.Find<TimeBonusButtons>();
+            _buttons.LevelMaxProduction();
+            _data.buildingsIndustry[0].level = 1;
+            _buttons.LevelMaxIndustry();
+            Assert.Equal(1.1f, _data.buildingsIndustry[0].level);
+        });
     }
 
     [Fact]

@@ -115,20 +115,22 @@ public class ClockAndLevelTests
     [Fact]
     public void SubLevelSteps()
     {
-        BuildingsIndustry _industry = new BuildingsIndustry { level = 3 };
-        Assert.Equal(3, StepsToEnd(_industry.IncrementSubLevel, () => _industry.level));
-        Assert.Equal(3.3f, _industry.level);
-        BuildingsResidency _residency = new BuildingsResidency { level = 12 };
-        Assert.Equal(12, StepsToEnd(_residency.IncrementSubLevel, () => _residency.level));
-        Assert.Equal(12.12f, _residency.level);
-        BuildingsServices _services = new BuildingsServices { level = 10 };
-        Assert.Equal(10, StepsToEnd(_services.IncrementSubLevel, () => _services.level));
-        Assert.Equal(10.1f, _services.level);
-        _services.level = 20;
-        Assert.Equal(20, StepsToEnd(_services.IncrementSubLevel, () => _services.level));
-        Assert.Equal(20.2f, _services.level);
-        _residency.IncrementLevel();
-        Assert.Equal(13f, _residency.level);
+        TestGame.InCommaCulture(() => {
+            BuildingsIndustry _industry = new BuildingsIndustry { level = 3 };
+            Assert.Equal(3, StepsToEnd(_industry.IncrementSubLevel, () => _industry.level));
+            Assert.Equal(3.3f, _industry.level);
+            BuildingsResidency _residency = new BuildingsResidency { level = 12 };
+            Assert.Equal(12, StepsToEnd(_residency.IncrementSubLevel, () => _residency.level));
+            Assert.Equal(12.12f, _residency.level);
+            BuildingsServices _services = new BuildingsServices { level = 10 };
+            Assert.Equal(10, StepsToEnd(_services.IncrementSubLevel, () => _services.level));
+            Assert.Equal(10.1f, _services.level);
+            _services.level = 20;
+            Assert.Equal(20, StepsToEnd(_services.IncrementSubLevel, () => _services.level));
+            Assert.Equal(20.2f, _services.level);
+            _residency.IncrementLevel();
+            Assert.Equal(13f, _residency.level);
+        });
     }
 
     /// <summary>Steps until the level stops moving; the number of steps that moved it.</summary>

@@ -112,7 +112,11 @@ public class LandmarkTests
     [Fact]
     public void J27_BuildTheStadium()
     {
-        TestGame.Start(null, () => { SceneParts.LeftBarButtons(); SceneParts.SoundSources(); SceneParts.FlyingRewards(); SceneParts.LandmarkNeedRows(); });
+        // two rows for its three needs: the third is taken all the same
+        TestGame.Start(null, () => {
+            SceneParts.LeftBarButtons(); SceneParts.SoundSources(); SceneParts.FlyingRewards(); SceneParts.LandmarkNeedRows();
+            ((LandmarkStadiumBuildingsBottomBarCtrl)Player.FindObject(typeof(LandmarkStadiumBuildingsBottomBarCtrl))).needs_content.transform.GetChild(2).SetParent(null);
+        });
         DataCtrl _data = TestGame.Data;
         BuildingsLandmarks _airportData = _data.GetBuildingLandmarksDataByName("Airport");
         _airportData.level = 7f;
@@ -124,7 +128,9 @@ public class LandmarkTests
         BuildingsLandmarks _stadium = OpenLandmark("Stadium");
         TestGame.Find<LandmarkStadiumCtrl>().BuildClicked();
         Assert.Equal(2, _data.passports);
-        Assert.Equal(0, _data.storage[_data.GetGoodIdByName("Burger")].count);
+        foreach (string _good in new[] { "Cab", "Jersey", "Burger" }) {
+            Assert.Equal(0, _data.storage[_data.GetGoodIdByName(_good)].count);
+        }
         Assert.Equal(90, _stadium.timeLeft);
     }
 }

@@ -127,6 +127,12 @@ public class ProductionTests
         SceneParts.Contact(Slot(2), "OnMouseUpAsButton");
         Assert.Equal(19 - Buildings[0].slotCost[2], Data.crystals);
         Assert.False(Data.buildingsProduction[0].bottomSlots[2].locked);
+
+        // a bonus already beyond the good's time: ready at once
+        TimerCtrl.instance.AddGoodBonusTime(0, 0, 100);
+        TimerCtrl.instance.SetGoodName(0, 0, Settings.Goods.Metal);
+        TimerCtrl.instance.SetTimeForNewGood(0, 0, 70);
+        Assert.True(TimerCtrl.instance.CanBeCollected(0, 0));
     }
 
     [Fact]

@@ -24,7 +24,7 @@ public static partial class SceneParts
     }
 
     /// <summary>The need rows of the airport's delivery bar and of the stadium's build bar: needs_content's
-    /// children, each a NeedBuildingPrefab (LandmarkAirportBuildingsBottomBarCtrl.cs:94, LandmarkStadiumBuildingsBottomBarCtrl.cs:110).</summary>
+    /// children, each a NeedBuildingPrefab (LandmarkAirportBuildingsBottomBarCtrl.cs:93, LandmarkStadiumBuildingsBottomBarCtrl.cs:108).</summary>
     public static void LandmarkNeedRows()
     {
         NeedRows(((LandmarkAirportBuildingsBottomBarCtrl)Player.FindObject(typeof(LandmarkAirportBuildingsBottomBarCtrl))).needs_content);

@@ -2,6 +2,7 @@
 // persistent-data folder, and runs its frames.
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -87,6 +88,18 @@ public static class TestGame
             Thread.Sleep(10);
         }
         return true;
+    }
+
+    /// <summary>Runs the body under a culture whose decimal separator is a comma, where "2.2" reads as 22.</summary>
+    public static void InCommaCulture(Action _body)
+    {
+        CultureInfo _culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try {
+            _body();
+        } finally {
+            CultureInfo.CurrentCulture = _culture;
+        }
     }
 
     public static T Find<T>() where T : Component
