@@ -95,11 +95,11 @@ public class AssistantCtrl : MonoBehaviour {
 
 		transform.position = curTransform;
 
-		// The x minimum and y maximum are shifted by the assistant's size, which assumes its pivot
-		// is at the top right corner.
+		// The x and y minimums are shifted by the assistant's size, which assumes its pivot is at
+		// the top right corner.
 		transform.position = new Vector3(
 			Mathf.Clamp(transform.position.x, cameraRect.xMin + targetRectSize.x, cameraRect.xMax),
-			Mathf.Clamp(transform.position.y, cameraRect.yMin, cameraRect.yMax - targetRectSize.y),
+			Mathf.Clamp(transform.position.y, cameraRect.yMin + targetRectSize.y, cameraRect.yMax),
 			transform.position.z);
 	}
 

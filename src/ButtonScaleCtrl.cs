@@ -7,7 +7,7 @@ public class ButtonScaleCtrl : MonoBehaviour, IPointerDownHandler, IPointerUpHan
     public float scaleFactor = 0.95f;
 
     private Button button;
-    private Vector2 originalScale;
+    private Vector3 originalScale;
 
     /// <summary>
     /// Only acts when there is a Button that is interactable. Disabled buttons do not shrink.
@@ -20,7 +20,6 @@ public class ButtonScaleCtrl : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         if (!button.interactable)
             return;
 
-        // The scale is stored as a Vector2, so z goes to 0 on this assignment.
         gameObject.transform.localScale = originalScale * scaleFactor;
     }
 

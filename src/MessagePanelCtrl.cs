@@ -36,10 +36,14 @@ public class MessagePanelCtrl : MonoBehaviour
     Coroutine coroutine;
 
     /// <summary>
-    /// Timed version: each call starts its own hide timer and stores it in coroutine.
+    /// Timed version: each call stops the last hide timer and starts its own in coroutine.
     /// </summary>
     public void Show (string _msg, float _hideDelay)
     {
+        if (coroutine != null)
+        {
+            StopCoroutine (coroutine);
+        }
         msg = _msg;
         hideDelay = _hideDelay;
         this.gameObject.SetActive (true);
@@ -52,10 +56,14 @@ public class MessagePanelCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Untimed version: the panel stays up until Hide is called.
+    /// Untimed version: the panel stays up until Hide is called; an earlier timer is stopped.
     /// </summary>
     public void Show (string _msg)
     {
+        if (coroutine != null)
+        {
+            StopCoroutine (coroutine);
+        }
         msg = _msg;
         this.gameObject.SetActive (true);
         GameCtrl.instance.messagePanelVisible = true;

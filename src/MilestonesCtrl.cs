@@ -1114,8 +1114,8 @@ public class MilestonesCtrl : MonoBehaviour {
         milestones.Add(m511);
         Milestone m512 = new Milestone { stars = 1109383, id = GetRandomIdForStorageCapacity() };
         milestones.Add(m512);
-        // This is the last step, at index 512. Once it is passed, the saved index stays at 512 and
-        // every later walk steps over it and ends.
+        // This is the last step, at index 512. Once it is passed, the saved index is 513, past the
+        // end, and every later walk ends at once.
         Milestone m513 = new Milestone { stars = 1112795, id = GetRandomIdForStorageCapacity() };
         milestones.Add(m513);
     }
@@ -1215,12 +1215,11 @@ public class MilestonesCtrl : MonoBehaviour {
                         GameCtrl.instance.ShowGoodCollectedAnimation(milestones[coroutineIndex].id, Vector2.zero);
                     }
                     
-                    // This saves the index of the step just passed, not the next step to check. It
-                    // is saved even when a level above 10 skipped the item, so it tracks the last
+                    // This saves the index of the next step to check, past the step just passed. It
+                    // is saved even when a level above 10 skipped the item, so it follows the last
                     // threshold passed, whether or not that step gave an item. CheckMilestones
-                    // resumes from this index. Within one run, the passed flag on this entry makes
-                    // the next walk step over it instead of paying it again.
-                    data.lastGoodAwarderAt = coroutineIndex;
+                    // resumes from this index, so no later run pays this step again.
+                    data.lastGoodAwarderAt = coroutineIndex + 1;
                     availableToCheckNextMilestone = true;          
                 } else {
                     // The walk stops at the first threshold not yet reached. It does not look

@@ -42,6 +42,8 @@ public class MiniGames {
     public void SetTimeStarted(int time)
     {
         timeStarted = time;
+        // The current time starts at the start time, so the elapsed time begins at 0.
+        timeCurrent = timeStarted;
         timeElapsed = timeCurrent - timeStarted;
         timeLeft = buildingTime - timeElapsed - bonusTime;
     }

@@ -100,11 +100,12 @@ public class NewSalePanelCtrl : MonoBehaviour
 
         PopulateCount();
 
-        // With nothing in stock, goodSO keeps its previous value, so PutOnSale must not be
-        // reachable in that state.
+        // With nothing in stock, goodSO keeps its previous value, so the put-on-sale button is
+        // hidden in that state.
         if (goods.Count > 0) {
             PopulateBottom(goods[0]);
         }
+        btn_putOnSale.SetActive(goods.Count > 0);
 
         ResetScroll();
         

@@ -96,10 +96,11 @@ public class PanelUnlockedBuildings : MonoBehaviour
         }
 
 
-        // With nothing unlocked the panel stays hidden, but the visibility flag was already set
-        // true above.
+        // With nothing unlocked the panel stays hidden, and the visibility flag set above is
+        // cleared.
         if (rewardedBuildings.Count == 0)
         {
+            GameCtrl.instance.panelUnlockedBuildingsVisible = false;
             return;
         }
 

@@ -38,7 +38,7 @@ public class SoundsCtrl : MonoBehaviour {
 	/// clip stops the waiting coroutine and replaces it.
 	/// </summary>
 	public void PlaySound(AudioClip _audioClip){
-		if(audioClip == _audioClip){
+		if(audioClip == _audioClip && soundCoroutine != null){
 			return;
 		}
 		audioClip = _audioClip;
@@ -48,8 +48,8 @@ public class SoundsCtrl : MonoBehaviour {
 			soundCoroutine = null;
 		}
 
-		// A coroutine cannot start on an inactive object, so the sound is dropped, yet audioClip
-		// stays set, so asking for the same clip again is also ignored.
+		// A coroutine cannot start on an inactive object, so the sound is dropped; with no
+		// coroutine, asking for the same clip again plays it.
 		if(gameObject.activeInHierarchy){
 			soundCoroutine = StartCoroutine(PlaySoundCoroutine());
 		}
@@ -62,6 +62,11 @@ public class SoundsCtrl : MonoBehaviour {
 		// Clears the clip after its length so the same sound can play again later.
 		yield return new WaitForSeconds(audioClip.length);
 		this.audioClip = null;
+		soundCoroutine = null;
+	}
+
+	// Deactivating stops the coroutine before it clears the clip, so none is waiting any more.
+	private void OnDisable(){
 		soundCoroutine = null;
 	}
 

@@ -62,6 +62,7 @@ namespace TappyTower {
 
             for(int n = 1; n <= rewardValue1; n++) {
                 rewardText1.text = n.ToString();
+                yield return null;
             }
 
             SoundManager.Instance.PlaySound(SoundManager.Instance.rewarded, false, true, 1f);
@@ -75,6 +76,7 @@ namespace TappyTower {
             yield return new WaitForSeconds(2f);
 
             diamondsCtrl.Populate(rewardValue2);
+            rewardText2.text = rewardValue2.ToString();
 
             isRewarding = false;
         }

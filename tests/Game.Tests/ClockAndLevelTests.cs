@@ -48,7 +48,8 @@ public class ClockAndLevelTests
     [Fact]
     public void J8_StarAndPopulationMilestones()
     {
-        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.FlyingRewards(); });
+        string _folder = TestGame.NewFolder();
+        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.FlyingRewards(); }, _folder);
         TestGame.RunFor(0.2);
         DataCtrl _data = TestGame.Data;
         int[] _goods = { _data.storage[69].count, _data.storage[70].count, _data.storage[71].count, _data.storage[72].count };
@@ -56,7 +57,7 @@ public class ClockAndLevelTests
         MilestonesCtrl.instance.CheckMilestones();
         _data.population = 600;
         PopulationMilestones.instance.CheckMilestones();
-        Assert.True(TestGame.RunUntil(() => _data.lastGoodAwarderAt == 2 && _data.lastLandmarkAwarderAt == 2, 3));
+        Assert.True(TestGame.RunUntil(() => _data.lastGoodAwarderAt == 3 && _data.lastLandmarkAwarderAt == 2, 3));
         TestGame.RunFor(0.3);
         Assert.Equal(_goods[0] + 2, _data.storage[69].count);
         for (int i = 1; i < 4; i++) {
@@ -64,6 +65,17 @@ public class ClockAndLevelTests
         }
         Assert.True(GameCtrl.instance.panelPopulationUpgradeVisible);
         Assert.Equal("Population: 500", TestGame.Find<PanelPopulationUpgrade>().txt_population.text);
+
+        // the next run pays no step again
+        _data.tutorialIndexes.indexAllTutorials = TutorialData.instance.allTutorials.Count;
+        Player.Pause(true);
+        TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.FlyingRewards(); }, _folder);
+        TestGame.RunFor(0.2);
+        _data = TestGame.Data;
+        _goods = new[] { _data.storage[69].count, _data.storage[70].count, _data.storage[71].count, _data.storage[72].count };
+        MilestonesCtrl.instance.CheckMilestones();
+        TestGame.RunFor(0.5);
+        Assert.Equal(_goods, new[] { _data.storage[69].count, _data.storage[70].count, _data.storage[71].count, _data.storage[72].count });
     }
 
     [Fact]

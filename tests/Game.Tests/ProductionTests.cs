@@ -74,6 +74,10 @@ public class ProductionTests
     public void J11_RevealAProductionBuilding()
     {
         TestGame.Start(null, () => { SceneParts.SoundSources(); SceneParts.FlyingRewards(); SceneParts.BuildingFade(); SceneParts.ProductionSlots(); });
+        // a building that unlocks none leaves no panel open
+        Game.panelUnlockedBuildings.Show(Buildings[13]);
+        Assert.False(Game.ArePanelsOpen());
+
         Data.buildingsProduction[0].level = 1;
         Game.notBuiltAreaCtrl.Init(Buildings[0]);
         int _stars = Data.stars, _money = Data.money;

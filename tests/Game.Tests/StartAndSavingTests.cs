@@ -138,6 +138,21 @@ public class StartAndSavingTests
     }
 
     [Fact]
+    public void ANewerMessageOutlastsAnEarlierTimer()
+    {
+        TestGame.Start();
+        MessagePanelCtrl _panel = GameCtrl.instance.messagePanelCtrl;
+        _panel.Show("Please check your Internet connection!", 0.2f);
+        _panel.Show("Loading data from cloud, please wait...");
+        TestGame.RunFor(0.4);
+        Assert.True(GameCtrl.instance.messagePanelVisible);
+        _panel.Show("Please check your Internet connection!", 0.2f);
+        _panel.Show("Loading data from cloud, please wait...", 5f);
+        TestGame.RunFor(0.4);
+        Assert.True(GameCtrl.instance.messagePanelVisible);
+    }
+
+    [Fact]
     public void J5_CloudSaveByFacebookLogin()
     {
         string _folder = TestGame.NewFolder();

@@ -37,6 +37,11 @@ public class StorageAndQuestTests
         Assert.Equal(1, _slot.count);
         Assert.InRange(_slot.timeLeft, 2700, 4500);
         Assert.Equal(Mathf.CeilToInt(_data.GetGoodSO(3).money / 10f) * 5, _slot.money);
+
+        // nothing left in stock: no sale to put up
+        _data.storage[3].count = 0;
+        GameCtrl.instance.panelStorageCtrl.ShowNewSalePanel(2);
+        Assert.False(TestGame.Find<NewSalePanelCtrl>().btn_putOnSale.activeSelf);
     }
 
     [Fact]
