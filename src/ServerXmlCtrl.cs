@@ -131,9 +131,13 @@ public class ServerXmlCtrl : MonoBehaviour {
 
         if (www.error == null) {
             string xmlString = www.text;
-            // A body that is not XML leaves the embedded settings in use.
+            // A body that is not the settings XML, such as a portal page, leaves the embedded
+            // settings in use.
             try {
                 XMLData.LoadXml (xmlString);
+                if (XMLData.DocumentElement.Name != "settings") {
+                    throw new XmlException ("Not the settings: <" + XMLData.DocumentElement.Name + ">");
+                }
                 XMLNode = XMLData.FirstChild;
             } catch (XmlException e) {
                 Debug.LogError (e.Message);

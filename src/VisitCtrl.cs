@@ -69,6 +69,8 @@ public class VisitCtrl : MonoBehaviour {
 			Debug.Log("Downloaded data; www.isDone= " + www.isDone);
 			if (www.isDone)
 			{
+				// The player's own progress is saved before visit mode stops saving.
+				GameCtrl.instance.sessionCtrl.SaveData();
 				visitMode = true;
 				BinaryFormatter bf = new BinaryFormatter();
 				bf.Binder = new SaveDataBinder();

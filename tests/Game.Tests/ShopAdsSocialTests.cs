@@ -138,6 +138,9 @@ public class ShopAdsSocialTests
         string _visited = TestServer.UploadOwnSave();
         string _folder = TestGame.NewFolder();
         TestGame.Start(TestServer.Url, null, _folder);
+        DataCtrl _own = TestGame.Data;
+        _own.tutorialIndexes.indexAllTutorials = 100;
+        _own.money = 4321;
         Commands.TypeText("VisitCtrl.txt_id no-such-player");
         Commands.Tap("VisitCtrl.LoadDataClicked");
         Assert.True(TestGame.RunUntil(() => TestGame.Log.Contains("Couldn't find saved file!")));
@@ -147,6 +150,8 @@ public class ShopAdsSocialTests
         Assert.True(TestGame.Find<VisitCtrl>().visitMode);
 
         byte[] _save = File.ReadAllBytes(Path.Combine(_folder, "bssassets.wms"));
+        // the player's own progress was saved before the visit
+        Assert.Equal(4321, ((DataCtrl)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(new MemoryStream(_save))).money);
         TestGame.Data.tutorialIndexes.indexAllTutorials = 100;
         GameCtrl.instance.sessionCtrl.SaveData();
         GameCtrl.instance.serverCtrl.RecordOnServer("visit_probe");

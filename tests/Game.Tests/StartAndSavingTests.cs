@@ -122,7 +122,7 @@ public class StartAndSavingTests
     }
 
     [Fact]
-    public void SettingsThatAreNotXmlKeepTheBuiltInOnes()
+    public void APortalPageKeepsTheBuiltInSettings()
     {
         // offline at the start, so the start's own settings are done before these
         TestGame.Start();
@@ -135,6 +135,11 @@ public class StartAndSavingTests
         ServerXmlCtrl.instance.Init();
         Assert.True(TestGame.RunUntil(() => GameCtrl.instance.use_banners, 3));
         Assert.Contains("[Appodeal stand-in] initialize", TestGame.Log);
+        // a page that is XML, but not the settings
+        File.WriteAllText(TestServer.SavePath("portal.html"), "<html><body>Sign in</body></html>");
+        GameCtrl.instance.use_banners = false;
+        ServerXmlCtrl.instance.Init();
+        Assert.True(TestGame.RunUntil(() => GameCtrl.instance.use_banners, 3));
     }
 
     [Fact]
