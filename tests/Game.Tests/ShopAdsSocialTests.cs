@@ -151,7 +151,7 @@ public class ShopAdsSocialTests
 
         byte[] _save = File.ReadAllBytes(Path.Combine(_folder, "bssassets.wms"));
         // the player's own progress was saved before the visit
-        Assert.Equal(4321, ((DataCtrl)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(new MemoryStream(_save))).money);
+        Assert.Equal(4321, StartAndSavingTests.ReadSave(Path.Combine(_folder, "bssassets.wms")).money);
         TestGame.Data.tutorialIndexes.indexAllTutorials = 100;
         GameCtrl.instance.sessionCtrl.SaveData();
         GameCtrl.instance.serverCtrl.RecordOnServer("visit_probe");

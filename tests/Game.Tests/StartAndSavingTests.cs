@@ -8,7 +8,7 @@ using Xunit;
 [Collection("game")]
 public class StartAndSavingTests
 {
-    static DataCtrl ReadSave(string _path)
+    internal static DataCtrl ReadSave(string _path)
     {
         using (FileStream _stream = File.OpenRead(_path)) {
             return (DataCtrl)new BinaryFormatter().Deserialize(_stream);
