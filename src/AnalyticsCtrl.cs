@@ -19,9 +19,9 @@ public class AnalyticsCtrl : MonoBehaviour {
 		
 	}
 
-	public void CustomEventDiamondsSpent(string eventName1, string eventName2, int cost) {
-		Analytics.CustomEvent( eventName1, new Dictionary<string, object>{{ eventName2, cost }});
+	public void CustomEventDiamondsSpent(string eventName, string spentOn, int cost) {
+		Analytics.CustomEvent( eventName, new Dictionary<string, object>{{ spentOn, cost }});
 		// The server key joins both values, e.g. "hint" with cost 10 gives "spent_hint_10".
-		GameCtrl.instance.serverCtrl.RecordOnServer ("spent_" + eventName2 + "_" + cost);
+		GameCtrl.instance.serverCtrl.RecordOnServer ("spent_" + spentOn + "_" + cost);
 	}
 }

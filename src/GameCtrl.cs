@@ -351,19 +351,19 @@ public class GameCtrl : MonoBehaviour {
             GetQuestByStars(needs, _target, _min, _max, _multiplier, _goodsCopy, _type);             
         }else if (_nr == 2) {
             // Example for _target 30: the first share is 1–15 and the second takes the rest.
-            int _index = (int)UnityEngine.Random.Range(1f, (_target / 2f));
-            int _index2 = _target - _index;
-            GetQuestByStars(needs, _index, _min, _max, _multiplier, _goodsCopy, _type);
-            GetQuestByStars(needs, _index2, _min, _max, _multiplier, _goodsCopy, _type);
+            int _share = (int)UnityEngine.Random.Range(1f, (_target / 2f));
+            int _share2 = _target - _share;
+            GetQuestByStars(needs, _share, _min, _max, _multiplier, _goodsCopy, _type);
+            GetQuestByStars(needs, _share2, _min, _max, _multiplier, _goodsCopy, _type);
         }else if (_nr == 3) {
             // Example for _target 30: the first share is 1–10, the second runs from the first up
             // to 20, and the third takes the remainder.
-            int _index = (int)UnityEngine.Random.Range(1f, (_target / 3f));
-            int _index2 = (int)UnityEngine.Random.Range(_index, (_target / 1.5f));
-            int _index3 = _target - _index - _index2;
-            GetQuestByStars(needs, _index, _min, _max, _multiplier, _goodsCopy, _type);
-            GetQuestByStars(needs, _index2, _min, _max, _multiplier, _goodsCopy, _type);
-            GetQuestByStars(needs, _index3, _min, _max, _multiplier, _goodsCopy, _type);
+            int _share = (int)UnityEngine.Random.Range(1f, (_target / 3f));
+            int _share2 = (int)UnityEngine.Random.Range(_share, (_target / 1.5f));
+            int _share3 = _target - _share - _share2;
+            GetQuestByStars(needs, _share, _min, _max, _multiplier, _goodsCopy, _type);
+            GetQuestByStars(needs, _share2, _min, _max, _multiplier, _goodsCopy, _type);
+            GetQuestByStars(needs, _share3, _min, _max, _multiplier, _goodsCopy, _type);
         }
 
         // Fewer needs than planned means GetQuestByStars ran out of retries or matching goods.
@@ -406,11 +406,11 @@ public class GameCtrl : MonoBehaviour {
             GoodSO _goodSO = _possibleGoodsForTarget[_id];
             // Floor gives 0 when the good is worth more stars than the share, so at least one unit
             // is always asked for.
-            int _cant = Mathf.FloorToInt(_copyTarget / _goodSO.starsReward);
-            if (_cant == 0) {
-                _cant = 1;
+            int _count = Mathf.FloorToInt(_copyTarget / _goodSO.starsReward);
+            if (_count == 0) {
+                _count = 1;
             }
-            // The need records the full star share, not _cant times starsReward, so rounding the
+            // The need records the full star share, not _count times starsReward, so rounding the
             // count down does not lower the stars.
             int _starsForReal = _target;
 
@@ -418,15 +418,15 @@ public class GameCtrl : MonoBehaviour {
             // Money is the goods' base money times a random 15–55% markup. Passports are one per
             // 100 of that money, never fewer than 1. Example: 4 units at 20 money with a 1.25 roll
             // give 100 money or 1 passport.
-            int _moneyForReal = (int)(_goodSO.money * _cant * UnityEngine.Random.Range(1.15f, 1.55f));
+            int _moneyForReal = (int)(_goodSO.money * _count * UnityEngine.Random.Range(1.15f, 1.55f));
             int _passportsForReal = _moneyForReal / 100;
             if (_passportsForReal == 0) {
                 _passportsForReal = 1;
             }
             if (_type == "money") {
-                needs.AddNeed(_goodSO.name, _cant, _starsForReal, _moneyForReal);
+                needs.AddNeed(_goodSO.name, _count, _starsForReal, _moneyForReal);
             }else if (_type == "passports") {
-                needs.AddNeed(_goodSO.name, _cant, _starsForReal, _passportsForReal);
+                needs.AddNeed(_goodSO.name, _count, _starsForReal, _passportsForReal);
             }
             
             goods.Remove(_goodSO);
@@ -517,8 +517,8 @@ public class GameCtrl : MonoBehaviour {
         if (_possibleGoodsForTarget.Count > 0) {
             int _id = UnityEngine.Random.Range(0, _possibleGoodsForTarget.Count);
             GoodSO _goodSO = _possibleGoodsForTarget[_id];
-            int _cant = Mathf.CeilToInt(_target / _goodSO.money);
-            Debug.Log(_goodSO.name + "   " + _cant);
+            int _count = Mathf.CeilToInt(_target / _goodSO.money);
+            Debug.Log(_goodSO.name + "   " + _count);
         }else{
             Debug.Log("No match found!");
         }

@@ -36,38 +36,38 @@ public class GameCtrlDebugger : MonoBehaviour
 
   public IEnumerator LoadFromServerCoroutine(string _url)
   {
-    WWW File = new WWW(_url);
+    WWW www = new WWW(_url);
 
-    yield return File;
+    yield return www;
 
-    if (File.error != null)
+    if (www.error != null)
     {
-      if (File.error.Contains("Cannot resolve destination host"))
+      if (www.error.Contains("Cannot resolve destination host"))
       {
         Debug.Log("Please check your Internet connection!");
         txt_debug.text += "\nCannot resolve destination host!";
       }
-      else if (File.error.Contains("404"))
+      else if (www.error.Contains("404"))
       {
         txt_debug.text += "\nCouldn't find saved file!";
         Debug.Log("Couldn't find saved file!");
       }
       else
       {
-        txt_debug.text += "\nError loading from server: " + File.error;
+        txt_debug.text += "\nError loading from server: " + www.error;
       }
     }
     else
     {
-      Debug.Log("Downloaded data; www.isDone= " + File.isDone.ToString());
+      Debug.Log("Downloaded data; www.isDone= " + www.isDone.ToString());
       txt_debug.text += "\nDownloaded data from server.";
 
-      if (File.isDone)
+      if (www.isDone)
       {
         // Deserialize the downloaded data.
         BinaryFormatter bf = new BinaryFormatter();
         bf.Binder = new SaveDataBinder();
-        Stream stream = new MemoryStream(File.bytes);
+        Stream stream = new MemoryStream(www.bytes);
         data = (DataCtrl)bf.Deserialize(stream);
         stream.Close();
       }
