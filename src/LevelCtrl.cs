@@ -75,13 +75,11 @@ public class LevelCtrl : MonoBehaviour
     {
         LevelChosen levelChosen = new LevelChosen ();
 
-        int levelToReturn = 0;
         for (int i = 0; i < 99; i++)
         {
             if (_stars >= totalStars[i] && _stars < totalStars[i + 1])
             {
-                levelToReturn = i + 1;
-                levelChosen.level = levelToReturn;
+                levelChosen.level = i + 1;
                 levelChosen.currentStars = _stars - totalStars [i];
                 levelChosen.maxStars = level [i + 1];
                 break;

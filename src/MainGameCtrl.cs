@@ -3,8 +3,8 @@ using UnityEngine.SceneManagement;
 using Facebook.Unity;
 
 /// <summary>
-/// The first instance persists across scene loads. The shown code never clears instance, so it
-/// always refers to the surviving object.
+/// The first instance persists across scene loads. Nothing clears instance, so it always refers
+/// to the surviving object.
 /// </summary>
 public class MainGameCtrl : MonoBehaviour
 {
