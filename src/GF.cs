@@ -86,7 +86,7 @@ public class GF {
     /// Turns an enum name into display words: "FoodSupplyStore" gives "Food Supply Store" and
     /// "TVProgram" gives "TV Program".
     /// </summary>
-    public string RemoveSpaces(string _name) {
+    public string AddSpaces(string _name) {
         StringBuilder sb = new StringBuilder(_name.Length + 8);
         for (int i = 0; i < _name.Length; i++) {
             char c = _name[i];

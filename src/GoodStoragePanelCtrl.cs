@@ -74,7 +74,7 @@ public class GoodStoragePanelCtrl : MonoBehaviour
     /// </summary>
     private void MouseDown()
     {
-        StorageDisplayCtrl.instance.ShowGoodDescription(GF.instance.RemoveSpaces(goodSO.name.ToString()),
+        StorageDisplayCtrl.instance.ShowGoodDescription(GF.instance.AddSpaces(goodSO.name.ToString()),
             goodSO.description);
     }
 

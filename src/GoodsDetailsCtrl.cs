@@ -89,7 +89,7 @@ public class GoodsDetailsCtrl : MonoBehaviour
         int goodID = data.GetGoodIdByName(good.name.ToString());
         
         
-        title.text = GF.instance.RemoveSpaces(good.name.ToString());
+        title.text = GF.instance.AddSpaces(good.name.ToString());
         time.text = GF.instance.FormatTime(GameCtrl.instance.GetNewTimeGood(good.time, good.building.ToString()));
 
         count.text = data.GetGoodCount(goodID).ToString();

@@ -210,7 +210,7 @@ public class IndustryBuildingCtrl : MonoBehaviour
         image = img.GetComponent<Image>();
         image.sprite = buildingSO.sprite;
         img_lock.SetActive(false);
-        txt_title.text = GF.instance.RemoveSpaces(buildingSO.name.ToString());
+        txt_title.text = GF.instance.AddSpaces(buildingSO.name.ToString());
         txt_title.gameObject.SetActive(true);
 
     }
@@ -510,9 +510,9 @@ public class IndustryBuildingCtrl : MonoBehaviour
 
     public void ShowBadgeInfo(int i)
     {
-        GameCtrl.instance.servicesInfoPanel.Show(GF.instance.RemoveSpaces(data.buildingsServices[i].name.ToString()), GameCtrl.instance.GetRealLevel(data.buildingsServices[i].level, 
+        GameCtrl.instance.servicesInfoPanel.Show(GF.instance.AddSpaces(data.buildingsServices[i].name.ToString()), GameCtrl.instance.GetRealLevel(data.buildingsServices[i].level, 
                                                 data.buildingsServices[i].timeLeft, 
-                                                data.buildingsServices[i].revealed), GF.instance.RemoveSpaces(dataBuilding.name.ToString()), 
+                                                data.buildingsServices[i].revealed), GF.instance.AddSpaces(dataBuilding.name.ToString()), 
                                                 GameCtrl.instance.GetRealLevel(dataBuilding.level, dataBuilding.timeLeft, dataBuilding.revealed), 
                                                 badges[i].gameObject);
     }
@@ -822,8 +822,8 @@ public class IndustryBuildingCtrl : MonoBehaviour
         time = GameCtrl.instance.GetTimeBoost(buildingSO, dataBuilding);
         time_services = GameCtrl.instance.GetTimeBoostByServices(buildingSO, dataBuilding);
         servicesBool = GetBadgeLevels();
-        first_row = GF.instance.RemoveSpaces(dataBuilding.name.ToString());
-        second_row = GF.instance.RemoveSpaces(buildingSO.branch.ToString()) + " timers:";
+        first_row = GF.instance.AddSpaces(dataBuilding.name.ToString());
+        second_row = GF.instance.AddSpaces(buildingSO.branch.ToString()) + " timers:";
 
         // An unbuilt tile shows 0% for both rows.
         if (dataBuilding.level == 0)
@@ -878,11 +878,11 @@ public class IndustryBuildingCtrl : MonoBehaviour
 
         if (buildingSO.linkBuilding == Settings.BuildingTypes.Production)
         {
-            txt_requirement.text = "Requires" + " <#ff5a36>" + GF.instance.RemoveSpaces(data.buildingsProduction[buildingSO.linkId].name.ToString()) + "</color>";
+            txt_requirement.text = "Requires" + " <#ff5a36>" + GF.instance.AddSpaces(data.buildingsProduction[buildingSO.linkId].name.ToString()) + "</color>";
         }
         if (buildingSO.linkBuilding == Settings.BuildingTypes.Landmarks)
         {
-            txt_requirement.text = "Requires" + " <#ff5a36>" + GF.instance.RemoveSpaces(data.buildingsLandmarks[buildingSO.linkId].name.ToString()) + "</color>";
+            txt_requirement.text = "Requires" + " <#ff5a36>" + GF.instance.AddSpaces(data.buildingsLandmarks[buildingSO.linkId].name.ToString()) + "</color>";
         }
 
         buildingPrice = GetBuildingPrice();

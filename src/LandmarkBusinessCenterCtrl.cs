@@ -502,7 +502,7 @@ public class LandmarkBusinessCenterCtrl : MonoBehaviour
         img_lock.SetActive(true);
         // Spaces are removed from the enum name of the landmark that unlocks this one, for
         // display.
-        txt_description.text = "Requires <#ff5a36>" + GF.instance.RemoveSpaces(buildingSO.unlockAtBuilding.ToString()) + "</color>.";
+        txt_description.text = "Requires <#ff5a36>" + GF.instance.AddSpaces(buildingSO.unlockAtBuilding.ToString()) + "</color>.";
         image.sprite = sprite_crane;
     }
 
@@ -521,7 +521,7 @@ public class LandmarkBusinessCenterCtrl : MonoBehaviour
             txt_title.gameObject.SetActive(false);
             txt_timers.gameObject.SetActive(true);
             txt_tax.gameObject.SetActive(false);
-            txt_timers.text = "Build " + GF.instance.RemoveSpaces(buildingSO.name.ToString()) + " to decrease production timers and to increase tax income." + "\n";
+            txt_timers.text = "Build " + GF.instance.AddSpaces(buildingSO.name.ToString()) + " to decrease production timers and to increase tax income." + "\n";
         }
         else
         {

@@ -44,7 +44,7 @@ public class LandmarkGameItemCtrl : MonoBehaviour {
 		miniGame = _miniGame;
 		this.miniGameSO = _miniGameSO;
 
-		txt_title.text = GF.instance.RemoveSpaces(this.miniGameSO.name.ToString());
+		txt_title.text = GF.instance.AddSpaces(this.miniGameSO.name.ToString());
 		txt_description.text = this.miniGameSO.description;
 
 		DoUpdate();

@@ -522,7 +522,7 @@ public class LandmarkStadiumCtrl : MonoBehaviour
 
 		txt_description.gameObject.SetActive(true);
 		img_lock.SetActive(true);
-		txt_description.text = "Requires <#ff5a36>" + GF.instance.RemoveSpaces(buildingSO.unlockAtBuilding.ToString()) + "</color>.";
+		txt_description.text = "Requires <#ff5a36>" + GF.instance.AddSpaces(buildingSO.unlockAtBuilding.ToString()) + "</color>.";
 
 		image.sprite = sprite_crane;
 	}
@@ -537,7 +537,7 @@ public class LandmarkStadiumCtrl : MonoBehaviour
 			txt_population.gameObject.SetActive(true);
 			txt_tax.gameObject.SetActive(false);
 
-			txt_population.text = "Build " + GF.instance.RemoveSpaces(buildingSO.name.ToString()) + " to increase population and tax income.\n";
+			txt_population.text = "Build " + GF.instance.AddSpaces(buildingSO.name.ToString()) + " to increase population and tax income.\n";
 		}
 		else
 		{

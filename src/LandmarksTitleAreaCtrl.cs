@@ -30,6 +30,6 @@ public class LandmarksTitleAreaCtrl : MonoBehaviour
 	public void Populate(string _name)
 	{
 		gameObject.SetActive(true);
-		txt_title.text = GF.instance.RemoveSpaces(_name.ToString());
+		txt_title.text = GF.instance.AddSpaces(_name.ToString());
 	}
 }

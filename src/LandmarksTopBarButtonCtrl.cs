@@ -46,7 +46,7 @@ public class LandmarksTopBarButtonCtrl : MonoBehaviour
 		}
         else
         {
-			buildingTitle.text = GF.instance.RemoveSpaces(_buildingTitle.ToString());
+			buildingTitle.text = GF.instance.AddSpaces(_buildingTitle.ToString());
 		}
 	}
 

@@ -210,7 +210,7 @@ public class NeedNotEnoughResourcesPrefab : MonoBehaviour
 
     public void ShowPopup()
     {
-        GameCtrl.instance.goodInfoPanel.Show(GF.instance.RemoveSpaces(good.name.ToString()), good.description);
+        GameCtrl.instance.goodInfoPanel.Show(GF.instance.AddSpaces(good.name.ToString()), good.description);
     }
 
     public void HidePopup()

@@ -357,7 +357,7 @@ public class NotBuiltAreaCtrl : MonoBehaviour
         progress.SetActive(false);
         productionBuildingsTitleCtrl.gameObject.SetActive(false);
         txt_description.gameObject.SetActive(true);
-        txt_description.text = "Unlock <#ff5a36>" + GF.instance.RemoveSpaces(buildingSO.unlockAt.ToString()) + "</color> first.";
+        txt_description.text = "Unlock <#ff5a36>" + GF.instance.AddSpaces(buildingSO.unlockAt.ToString()) + "</color> first.";
         buildingAreaCtrl.ShowLock(true);
     }
 

@@ -85,7 +85,7 @@ public class PanelLevelUpgrade : MonoBehaviour
         {
             if (j-2 < goods.Count)
             {
-                rewardList[j].Populate(goods[j - 2].sprite, GF.instance.RemoveSpaces(goods[j-2].name.ToString()));
+                rewardList[j].Populate(goods[j - 2].sprite, GF.instance.AddSpaces(goods[j-2].name.ToString()));
                 rewardList[j].Show();
             }
             else

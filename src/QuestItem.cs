@@ -109,7 +109,7 @@ public class QuestItem : MonoBehaviour
                 // The stored level is passed with timeLeft and revealed to GetRealLevel, so the
                 // quest counts the level GameCtrl reports rather than the raw stored level.
                 level = GameCtrl.instance.GetRealLevel(level, timeLeft, revealed);
-                itemName = GF.instance.RemoveSpaces(questSO.buildingProduction.ToString());
+                itemName = GF.instance.AddSpaces(questSO.buildingProduction.ToString());
             } else if(questSO.buildingType == Settings.BuildingTypes.Residency) {
                 SetImageToBuildingType();
                 image.sprite = data.GetResidencyBuildingSOByName(questSO.buildingResidency.ToString()).sprite;
@@ -117,7 +117,7 @@ public class QuestItem : MonoBehaviour
                 timeLeft = data.GetBuildingResidencyDataByName(questSO.buildingResidency.ToString()).timeLeft;
                 revealed = data.GetBuildingResidencyDataByName(questSO.buildingResidency.ToString()).revealed;
                 level = GameCtrl.instance.GetRealLevel(level, timeLeft, revealed);
-                itemName = GF.instance.RemoveSpaces(questSO.buildingResidency.ToString());
+                itemName = GF.instance.AddSpaces(questSO.buildingResidency.ToString());
             } else if(questSO.buildingType == Settings.BuildingTypes.Industry) {
                 SetImageToBuildingType();
                 image.sprite = data.GetIndustryBuildingSOByName(questSO.buildingIndustry.ToString()).sprite;
@@ -125,7 +125,7 @@ public class QuestItem : MonoBehaviour
                 timeLeft = data.GetBuildingIndustryDataByName(questSO.buildingIndustry.ToString()).timeLeft;
                 revealed = data.GetBuildingIndustryDataByName(questSO.buildingIndustry.ToString()).revealed;
                 level = GameCtrl.instance.GetRealLevel(level, timeLeft, revealed);
-                itemName = GF.instance.RemoveSpaces(questSO.buildingIndustry.ToString());
+                itemName = GF.instance.AddSpaces(questSO.buildingIndustry.ToString());
             } else if(questSO.buildingType == Settings.BuildingTypes.Services) {
                 SetImageToBuildingType();
                 image.sprite = data.GetServicesBuildingSOByName(questSO.buildingServices.ToString()).sprite;
@@ -136,7 +136,7 @@ public class QuestItem : MonoBehaviour
                 timeLeft = data.GetBuildingServicesDataByName(questSO.buildingServices.ToString()).timeLeft;
                 revealed = data.GetBuildingServicesDataByName(questSO.buildingServices.ToString()).revealed;
                 level = GameCtrl.instance.GetRealLevel(level, timeLeft, revealed);
-                itemName = GF.instance.RemoveSpaces(questSO.buildingServices.ToString());
+                itemName = GF.instance.AddSpaces(questSO.buildingServices.ToString());
             } else if(questSO.buildingType == Settings.BuildingTypes.Landmarks) {
                 SetImageToProductionBuildingType();
                 image.sprite = data.GetLandmarksBuildingSOByName(questSO.buildingLandmarks.ToString()).sprite;
@@ -154,7 +154,7 @@ public class QuestItem : MonoBehaviour
                         level = 1;
                     needed = 1;
                 }
-                itemName = GF.instance.RemoveSpaces(questSO.buildingLandmarks.ToString());
+                itemName = GF.instance.AddSpaces(questSO.buildingLandmarks.ToString());
             }
 
             // Truncates the level toward zero, so a level of 2.6 counts as 2.
@@ -169,11 +169,11 @@ public class QuestItem : MonoBehaviour
             // and itemName keeps its old text.
             if(questSO.good != Settings.Goods.None) {
                 image.sprite = data.GetGoodByName(questSO.good.ToString()).sprite;
-                itemName = GF.instance.RemoveSpaces(questSO.good.ToString());
+                itemName = GF.instance.AddSpaces(questSO.good.ToString());
                 count = data.GetGoodCount(data.GetGoodByName(questSO.good.ToString()).id);
             } else if(questSO.passport != Settings.Passports.None) {
                 image.sprite = passportSprite;
-                itemName = GF.instance.RemoveSpaces(questSO.passport.ToString());
+                itemName = GF.instance.AddSpaces(questSO.passport.ToString());
                 count = data.passports;
             }
 
@@ -181,17 +181,17 @@ public class QuestItem : MonoBehaviour
         } else if(questSO.type == Settings.QuestType.Have) {
             if(questSO.good != Settings.Goods.None) {
                 image.sprite = data.GetGoodByName(questSO.good.ToString()).sprite;
-                itemName = GF.instance.RemoveSpaces(questSO.good.ToString());
+                itemName = GF.instance.AddSpaces(questSO.good.ToString());
                 count = data.GetGoodCount(data.GetGoodByName(questSO.good.ToString()).id);
             } else if(questSO.passport != Settings.Passports.None) {
                 image.sprite = passportSprite;
-                itemName = GF.instance.RemoveSpaces(questSO.passport.ToString());
+                itemName = GF.instance.AddSpaces(questSO.passport.ToString());
                 count = data.passports;
             }
 
             txtDescription.text = "Have\n" + itemName;
         } else if(questSO.type == Settings.QuestType.Initiative) {
-            itemName = GF.instance.RemoveSpaces(questSO.buildingType.ToString());
+            itemName = GF.instance.AddSpaces(questSO.buildingType.ToString());
             image.sprite = moneySprite;
 
             if(needed == 1)

@@ -174,7 +174,7 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
         image = img.GetComponent<Image>();
         image.sprite = buildingSO.sprite;
         img_lock.SetActive(false);
-        txt_title.text = GF.instance.RemoveSpaces(buildingSO.name.ToString());
+        txt_title.text = GF.instance.AddSpaces(buildingSO.name.ToString());
         txt_title.gameObject.SetActive(true);
     }
 
@@ -431,9 +431,9 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
     public void ShowBadgeInfo(int i) {
         // Index i selects both the service record and its badge, so badges must line up one-to-one
         // with data.buildingsServices.
-        GameCtrl.instance.servicesInfoPanel.Show(GF.instance.RemoveSpaces(data.buildingsServices[i].name.ToString()),
+        GameCtrl.instance.servicesInfoPanel.Show(GF.instance.AddSpaces(data.buildingsServices[i].name.ToString()),
             GameCtrl.instance.GetRealLevel(data.buildingsServices[i].level,data.buildingsServices[i].timeLeft,data.buildingsServices[i].revealed),
-            GF.instance.RemoveSpaces(dataBuilding.name.ToString()),
+            GF.instance.AddSpaces(dataBuilding.name.ToString()),
             GameCtrl.instance.GetRealLevel(dataBuilding.level,dataBuilding.timeLeft,dataBuilding.revealed),
             badges[i].gameObject);
     }
@@ -688,7 +688,7 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
         int maxPopulation = GameCtrl.instance.GetPopulationNext(buildingSO, dataBuilding);
 
         servicesBool = GetBadgeLevels();
-        _name = GF.instance.RemoveSpaces(dataBuilding.name.ToString());
+        _name = GF.instance.AddSpaces(dataBuilding.name.ToString());
         if (dataBuilding.level == 0) {
             currentLevel = "0";
             maxLevel = "" + maxPopulation;
@@ -722,10 +722,10 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
         ShowBottomItems("before_build");
         image.sprite = sprite_crane;
         if (buildingSO.linkBuilding == Settings.BuildingTypes.Production) {
-            txt_requirement.text = "Requires <#ff5a36>" + GF.instance.RemoveSpaces(data.buildingsProduction[buildingSO.linkId].name.ToString()) + "</color>";
+            txt_requirement.text = "Requires <#ff5a36>" + GF.instance.AddSpaces(data.buildingsProduction[buildingSO.linkId].name.ToString()) + "</color>";
         }
         if (buildingSO.linkBuilding == Settings.BuildingTypes.Landmarks) {
-            txt_requirement.text = "Requires <#ff5a36>" + GF.instance.RemoveSpaces(data.buildingsLandmarks[buildingSO.linkId].name.ToString()) + "</color>";
+            txt_requirement.text = "Requires <#ff5a36>" + GF.instance.AddSpaces(data.buildingsLandmarks[buildingSO.linkId].name.ToString()) + "</color>";
         }
 
         buildingPrice = GetBuildingPrice();

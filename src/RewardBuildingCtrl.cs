@@ -17,7 +17,7 @@ public class RewardBuildingCtrl : MonoBehaviour
     public void Populate(Sprite _sprite, string _name, Settings.BuildingTypes _type)
     {
         img.sprite = _sprite;
-        txt_name.text = GF.instance.RemoveSpaces(_name);
+        txt_name.text = GF.instance.AddSpaces(_name);
         txt_type.text = _type.ToString();
     }
 

@@ -220,7 +220,7 @@ public class ServicesBuildingCtrl : MonoBehaviour
         image = img.GetComponent<Image>();
         image.sprite = buildingSO.sprite;
         img_lock.SetActive(false);
-        txt_title.text = GF.instance.RemoveSpaces(buildingSO.name.ToString());
+        txt_title.text = GF.instance.AddSpaces(buildingSO.name.ToString());
         txt_title.gameObject.SetActive(true);
     }
 
@@ -739,7 +739,7 @@ public class ServicesBuildingCtrl : MonoBehaviour
             s3 = "Hospitals are largely staffed by professional physicians, surgeons, nurses, and allied health practitioners.";
             badgeSprite = badgeHospital;
         }
-        s0 = GF.instance.RemoveSpaces(dataBuilding.name.ToString());
+        s0 = GF.instance.AddSpaces(dataBuilding.name.ToString());
         if (dataBuilding.level == 0)
         {
             s1 = "Build services to maximize bonuses";

@@ -40,7 +40,7 @@ public class TopBarButtonCtrl : MonoBehaviour
 		}
 		id = _id;
 		image.sprite = _sprite;
-        buildingTitle.text = GF.instance.RemoveSpaces(_buildingTitle.ToString());
+        buildingTitle.text = GF.instance.AddSpaces(_buildingTitle.ToString());
 	}
 
     /// <summary>
