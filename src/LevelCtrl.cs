@@ -118,7 +118,7 @@ public class LevelCtrl : MonoBehaviour
         GameCtrl.instance.SetAllUnlockedGoods ();
         int playerLevel = GameCtrl.instance.data.GetLevelByStars().level;
         // Gems are ceil(level/10): levels 1–10 give 1, level 11 gives 2. Money is level*100.
-        int crystalsReward = Mathf.CeilToInt((float)playerLevel / 10f);
+        int crystalsReward = Mathf.CeilToInt(playerLevel / 10f);
         GameCtrl.instance.data.UpdateCrystals (crystalsReward);
 
         GameCtrl.instance.ShowCrystalCollectedAnimation (Vector2.zero);
