@@ -34,10 +34,10 @@ public class IndustryBuildingsDetailsCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// s0 is the name, s1_0 and s1_1 the two timer texts, s2 the tax; servicesBool must not be
-    /// longer than badges or the loop throws.
+    /// _buildingTimers and _timers are the two timer texts; _services must not be longer than
+    /// badges or the loop throws.
     /// </summary>
-    public void Show(string s0, string s1_0, string s1_1, string s2, bool[] servicesBool)
+    public void Show(string _name, string _buildingTimers, string _timers, string _tax, bool[] _services)
     {
         // Must be read before the title is hidden, otherwise it is always false and Hide would
         // never bring the title back.
@@ -48,19 +48,19 @@ public class IndustryBuildingsDetailsCtrl : MonoBehaviour
             GameCtrl.instance.industryBuildingsTitle.Hide();
         }
         
-        txt_building_timers.text = s1_0;
-        txt_timers.text = s1_1;
+        txt_building_timers.text = _buildingTimers;
+        txt_timers.text = _timers;
         
-        txt_tax.text = s2;
+        txt_tax.text = _tax;
         
-        txt_building_name.text = s0;
+        txt_building_name.text = _name;
 
         gameObject.SetActive(true);
 
-        // Badges past servicesBool.Length keep whatever state they had from the previous Show.
-        for (var i = 0; i < servicesBool.Length; i++)
+        // Badges past _services.Length keep whatever state they had from the previous Show.
+        for (var i = 0; i < _services.Length; i++)
         {
-            badges[i].Activate(servicesBool[i]);
+            badges[i].Activate(_services[i]);
         }
     }
 }

@@ -719,43 +719,43 @@ public class ServicesBuildingCtrl : MonoBehaviour
     private IEnumerator ShowDetails()
     {
         yield return new WaitForSeconds(0.1f);
-        string s0, s1 = "", s2 = "", s3 = "";
+        string buildingName, hint = "", summary = "", description = "";
         Sprite badgeSprite = null;
         if (dataBuilding.name == Settings.BuildingServices.PoliceStation)
         {
-            s2 = "Preventing crime and protecting the public.\nPatrolling in uniform, on foot and in police cars.";
-            s3 = "Officers communicate using radio devices.\nThe radios can be on both the uniform and in the patrol vehicle.";
+            summary = "Preventing crime and protecting the public.\nPatrolling in uniform, on foot and in police cars.";
+            description = "Officers communicate using radio devices.\nThe radios can be on both the uniform and in the patrol vehicle.";
             badgeSprite = badgePolice;
         }
         else if (dataBuilding.name == Settings.BuildingServices.FireDepartment)
         {
-            s2 = "An organization that primarily provides\nfirefighting services for a specific geographic area.";
-            s3 = "A fire service is set up where it can have fire stations strategically deployed throughout the area it serves.";
+            summary = "An organization that primarily provides\nfirefighting services for a specific geographic area.";
+            description = "A fire service is set up where it can have fire stations strategically deployed throughout the area it serves.";
             badgeSprite = badgeFire;
         }
         else if (dataBuilding.name == Settings.BuildingServices.Hospital)
         {
-            s2 =  "A health care institution providing patient treatment with specialized medical staff and equipment.";
-            s3 = "Hospitals are largely staffed by professional physicians, surgeons, nurses, and allied health practitioners.";
+            summary =  "A health care institution providing patient treatment with specialized medical staff and equipment.";
+            description = "Hospitals are largely staffed by professional physicians, surgeons, nurses, and allied health practitioners.";
             badgeSprite = badgeHospital;
         }
-        s0 = GF.instance.AddSpaces(dataBuilding.name.ToString());
+        buildingName = GF.instance.AddSpaces(dataBuilding.name.ToString());
         if (dataBuilding.level == 0)
         {
-            s1 = "Build services to maximize bonuses";
-            GameCtrl.instance.servicesBuildingsDetailsCtrl.Show(s0, s1, s2, s3, badgeSprite);
+            hint = "Build services to maximize bonuses";
+            GameCtrl.instance.servicesBuildingsDetailsCtrl.Show(buildingName, hint, summary, description, badgeSprite);
         }
         else
         {
-            s1 = "Upgrade services to maximize bonuses";
-            GameCtrl.instance.servicesBuildingsDetailsCtrl.Show(s0, s1, s2, s3, badgeSprite);
+            hint = "Upgrade services to maximize bonuses";
+            GameCtrl.instance.servicesBuildingsDetailsCtrl.Show(buildingName, hint, summary, description, badgeSprite);
         }
 
         GameCtrl.instance.servicesBuildingsTitle.Hide();
 
         // The popup is shown once more after hiding the title so it stays up with the final text
         // and position.
-        GameCtrl.instance.servicesBuildingsDetailsCtrl.Show(s0, s1, s2, s3, badgeSprite);
+        GameCtrl.instance.servicesBuildingsDetailsCtrl.Show(buildingName, hint, summary, description, badgeSprite);
         GameCtrl.instance.servicesBuildingsDetailsCtrl.transform.position = transform.position;
         GameCtrl.instance.servicesBuildingsDetailsCtrl.transform.SetParent(gameObject.transform);
     }

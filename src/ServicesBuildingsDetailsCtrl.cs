@@ -38,15 +38,15 @@ public class ServicesBuildingsDetailsCtrl : MonoBehaviour
             GameCtrl.instance.servicesBuildingsTitle.Show();
     }
 
-    public void Show(string s0, string s1, string s2, string s3, Sprite _badgeIcon)
+    public void Show(string _name, string _timers, string _tax, string _description, Sprite _badgeIcon)
     {
         titleVisible = GameCtrl.instance.servicesBuildingsTitle.gameObject.activeInHierarchy;
         if (titleVisible)
             GameCtrl.instance.servicesBuildingsTitle.Hide();
-        txt_timers.text = s1;
-        txt_tax.text = s2;
-        txt_building_name.text = s0;
-        txt_description.text = s3;
+        txt_timers.text = _timers;
+        txt_tax.text = _tax;
+        txt_building_name.text = _name;
+        txt_description.text = _description;
         badgeImage.sprite = _badgeIcon;
         gameObject.SetActive(true);
     }
