@@ -156,7 +156,7 @@ public class IndustryBuildingCtrl : MonoBehaviour
         dataBuilding.revealed = true;
 
         //stars to collect after completing industry
-        int starsCollected = (int)(buildingSO.costMoney / 100 + buildingSO.costCrystals * 5 + buildingSO.costPassports * 5) * Mathf.FloorToInt(dataBuilding.level);
+        int starsCollected = (buildingSO.costMoney / 100 + buildingSO.costCrystals * 5 + buildingSO.costPassports * 5) * Mathf.FloorToInt(dataBuilding.level);
 
         if (starsCollected < 10)
         {
@@ -164,7 +164,7 @@ public class IndustryBuildingCtrl : MonoBehaviour
         }
 
         data.UpdateStars(starsCollected);
-        GameCtrl.instance.ShowStarsCollectedAnimation((Vector2)this.gameObject.transform.position);
+        GameCtrl.instance.ShowStarsCollectedAnimation(this.gameObject.transform.position);
         GameCtrl.instance.UpdateBoosters();
 
         if (TutorialCtrl.instance.EndOfAllTutorials())
@@ -1123,7 +1123,7 @@ public class IndustryBuildingCtrl : MonoBehaviour
     /// A fractional level is at the end of its band when the digits after the point equal the whole
     /// part, e.g. 3.3 or 7.7. 10.1, 20.2 and 30.3 are matched directly because the string split
     /// would read their fraction as "1", "2" or "3", not as the whole part. A whole level such as 4
-    /// has no '.' part, so th stays -1 and the result is false.
+    /// has no '.' part, so fraction stays -1 and the result is false.
     /// </summary>
     private bool IsAtEndOfLevel()
     {
@@ -1136,8 +1136,8 @@ public class IndustryBuildingCtrl : MonoBehaviour
         }
         else
         {
-            float thz = Mathf.FloorToInt(lvl);
-            float th = -1;
+            float wholePart = Mathf.FloorToInt(lvl);
+            float fraction = -1;
 
 
             // The level is written with '.' as the decimal separator, whatever the culture.
@@ -1145,10 +1145,10 @@ public class IndustryBuildingCtrl : MonoBehaviour
 
             if (parts.Length > 1)
             {
-                float.TryParse(lvl.ToString(CultureInfo.InvariantCulture).Split('.')[1], out th);
+                float.TryParse(lvl.ToString(CultureInfo.InvariantCulture).Split('.')[1], out fraction);
             }
 
-            return Mathf.Approximately(thz, th);
+            return Mathf.Approximately(wholePart, fraction);
         }
 
     }

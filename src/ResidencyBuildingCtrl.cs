@@ -679,7 +679,7 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
     IEnumerator ShowDetails() {
         // The 0.1 s delay is what separates a hold from a tap.
         yield return new WaitForSeconds(0.1f);
-        string _name;
+        string buildingName;
         string currentLevel;
         string maxLevel;
 
@@ -688,11 +688,11 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
         int maxPopulation = GameCtrl.instance.GetPopulationNext(buildingSO, dataBuilding);
 
         servicesBool = GetBadgeLevels();
-        _name = GF.instance.AddSpaces(dataBuilding.name.ToString());
+        buildingName = GF.instance.AddSpaces(dataBuilding.name.ToString());
         if (dataBuilding.level == 0) {
             currentLevel = "0";
             maxLevel = "" + maxPopulation;
-             GameCtrl.instance.residencyBuildingsDetailsCtrl.Show(_name, currentLevel, maxLevel, servicesBool);
+             GameCtrl.instance.residencyBuildingsDetailsCtrl.Show(buildingName, currentLevel, maxLevel, servicesBool);
         }
         else {
             // When services allow at least the current population, only the services cap is shown.
@@ -707,7 +707,7 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
             maxLevel = "" + maxPopulation;
         }
         GameCtrl.instance.residencyBuildingsTitle.Hide();
-        GameCtrl.instance.residencyBuildingsDetailsCtrl.Show(_name, currentLevel, maxLevel, servicesBool);
+        GameCtrl.instance.residencyBuildingsDetailsCtrl.Show(buildingName, currentLevel, maxLevel, servicesBool);
         GameCtrl.instance.residencyBuildingsDetailsCtrl.transform.position = transform.position;
         GameCtrl.instance.residencyBuildingsDetailsCtrl.transform.SetParent(gameObject.transform); //parent positions right
     }
@@ -715,7 +715,7 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
     void SetSliderMinAndMax() {
         slider_time.minValue = 0;
         // Early player levels build in the shorter starting time, as BuildClicked sets it.
-        slider_time.maxValue = (float)(data.currentLevel <= GameCtrl.instance.maxLevelTimeBoost ? GameCtrl.instance.timeForBuildingWhenStarting : buildingSO.buildTime);
+        slider_time.maxValue = data.currentLevel <= GameCtrl.instance.maxLevelTimeBoost ? GameCtrl.instance.timeForBuildingWhenStarting : buildingSO.buildTime;
     }
 
     void PopulateBeforeBuilt() {
@@ -754,20 +754,20 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
         image.sprite = buildingSO.sprite;
         float fraction = 0;
         float lvlFloat = dataBuilding.level;
-        // startLvl is the next whole level and endLvl is the current one. Their labels are
-        // assigned crosswise below, so the left label shows the current level.
-        float startLvl = Mathf.FloorToInt(lvlFloat) + 1;
-        float endLvl = Mathf.FloorToInt(lvlFloat);
+        // startLvl is the current whole level, shown on the left label, and endLvl the next one,
+        // shown on the right.
+        float endLvl = Mathf.FloorToInt(lvlFloat) + 1;
+        float startLvl = Mathf.FloorToInt(lvlFloat);
         // The slider maximum puts the stage number after the decimal point. For example, level 4.x
         // spans 4 to 4.4 and level 12.x spans 12 to 12.12.
-        float.TryParse("0." + endLvl, NumberStyles.Float, CultureInfo.InvariantCulture, out fraction);
-        float newEndLvl = endLvl + fraction;
-        slider.minValue = endLvl;
-        slider.maxValue = newEndLvl;
+        float.TryParse("0." + startLvl, NumberStyles.Float, CultureInfo.InvariantCulture, out fraction);
+        float sliderEnd = startLvl + fraction;
+        slider.minValue = startLvl;
+        slider.maxValue = sliderEnd;
         slider.value = lvlFloat;
 
-        txt_lvl_start.text = "Lvl " + endLvl;
-        txt_lvl_end.text = "Lvl " + startLvl;
+        txt_lvl_start.text = "Lvl " + startLvl;
+        txt_lvl_end.text = "Lvl " + endLvl;
         ShowBottomItems("already_build");
         GetNewInitiative();
 
@@ -803,16 +803,16 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
         float fraction = 0;
         float lvlFloat = dataBuilding.level;
         // Both ends equal the current whole level, so both labels read the same value.
-        float startLvl = Mathf.FloorToInt(lvlFloat);
         float endLvl = Mathf.FloorToInt(lvlFloat);
-        float.TryParse("0." + endLvl, NumberStyles.Float, CultureInfo.InvariantCulture, out fraction);
-        float newEndLvl = endLvl + fraction;
-        slider.minValue = endLvl;
-        slider.maxValue = newEndLvl;
+        float startLvl = Mathf.FloorToInt(lvlFloat);
+        float.TryParse("0." + startLvl, NumberStyles.Float, CultureInfo.InvariantCulture, out fraction);
+        float sliderEnd = startLvl + fraction;
+        slider.minValue = startLvl;
+        slider.maxValue = sliderEnd;
         slider.value = lvlFloat;
 
-        txt_lvl_start.text = "Lvl " + endLvl;
-        txt_lvl_end.text = "Lvl " + startLvl;
+        txt_lvl_start.text = "Lvl " + startLvl;
+        txt_lvl_end.text = "Lvl " + endLvl;
         ShowBottomItems("max_level_reached");
         GetNewInitiative();
     }
@@ -896,15 +896,15 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
 
     Vector2Int MinMaxStars() {
         int level = data.GetLevelByStars().level;
-        Vector2Int temp = new Vector2Int();
-        temp.x = level;
+        Vector2Int minmax = new Vector2Int();
+        minmax.x = level;
         // The player level is raised to at least 5 and the upper bound is three times that. For
         // example, level 2 gives 5 to 15.
-        if (temp.x < 5) {
-            temp.x = 5;
+        if (minmax.x < 5) {
+            minmax.x = 5;
         }
-        temp.y = temp.x * 3;
-        return temp;
+        minmax.y = minmax.x * 3;
+        return minmax;
     }
 
     bool IsAtEndOfLevel() {
@@ -916,7 +916,7 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
             return true;
         }
 
-        float roundedTemp = Mathf.FloorToInt(lvlFloat);
+        float wholePart = Mathf.FloorToInt(lvlFloat);
         float fraction = -1;
         // The digits after the point are parsed as an integer and compared with the stage. For
         // example, "5.5" is true and "5.3" is false. With no decimal point the fraction stays at
@@ -924,7 +924,7 @@ public class ResidencyBuildingCtrl : MonoBehaviour {
         if (lvlFloat.ToString(CultureInfo.InvariantCulture).Split('.').Length > 1) {
             float.TryParse(lvlFloat.ToString(CultureInfo.InvariantCulture).Split('.')[1], out fraction);
         }
-        return Mathf.Approximately(roundedTemp, fraction);
+        return Mathf.Approximately(wholePart, fraction);
     }
 
     float GetMinLevelOfServices() {

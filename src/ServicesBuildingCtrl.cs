@@ -166,7 +166,7 @@ public class ServicesBuildingCtrl : MonoBehaviour
  
         //stars
 
-        int starCount = (int)buildingSO.costMoney / 200 * Mathf.FloorToInt(dataBuilding.level);
+        int starCount = buildingSO.costMoney / 200 * Mathf.FloorToInt(dataBuilding.level);
         if (starCount < 10)
             starCount = 10;
         data.UpdateStars(starCount);
@@ -792,14 +792,14 @@ public class ServicesBuildingCtrl : MonoBehaviour
     void PopulateAfterBuilt()
     {
         image.sprite = buildingSO.sprite;
-        float a;
+        float fraction;
         float mLevel = dataBuilding.level;
         float end = Mathf.FloorToInt(mLevel) + 1;
         float start = Mathf.FloorToInt(mLevel);
          // For start 10 the string is "0.10", that is 0.1, which is why IsAtEndOfLevel checks
          // 10.1, 20.2 and 30.3 outright.
-         float.TryParse("0." + start, NumberStyles.Float, CultureInfo.InvariantCulture, out a);
-         float sEnd = start + a;
+         float.TryParse("0." + start, NumberStyles.Float, CultureInfo.InvariantCulture, out fraction);
+         float sEnd = start + fraction;
         
         slider.minValue = start;
         slider.maxValue = sEnd;
@@ -825,13 +825,13 @@ public class ServicesBuildingCtrl : MonoBehaviour
     void PopulateWhenMaxLevelReached()
     {
         image.sprite = buildingSO.sprite;
-        float a;
+        float fraction;
         float mLevel = dataBuilding.level;
         float end = Mathf.FloorToInt(mLevel);
         float start = Mathf.FloorToInt(mLevel);
 
-        float.TryParse("0." + start, NumberStyles.Float, CultureInfo.InvariantCulture, out a);
-        float sEnd = start + a;
+        float.TryParse("0." + start, NumberStyles.Float, CultureInfo.InvariantCulture, out fraction);
+        float sEnd = start + fraction;
 
         slider.minValue = start;
         slider.maxValue = sEnd;
@@ -922,15 +922,15 @@ public class ServicesBuildingCtrl : MonoBehaviour
             return true;
         }
         
-        float mWholePart = Mathf.FloorToInt(mLevel);
-        float mListNumberInParts = -1;
+        float wholePart = Mathf.FloorToInt(mLevel);
+        float fraction = -1;
         // The level is written with '.' for decimals; with no fraction the part stays -1 and never
         // matches.
         if (mLevel.ToString(CultureInfo.InvariantCulture).Split('.').Length > 1)
         {
-            float.TryParse(mLevel.ToString(CultureInfo.InvariantCulture).Split('.')[1], out mListNumberInParts);
+            float.TryParse(mLevel.ToString(CultureInfo.InvariantCulture).Split('.')[1], out fraction);
         }
-        return Mathf.Approximately(mWholePart, mListNumberInParts);
+        return Mathf.Approximately(wholePart, fraction);
     }
 
     int GetPopulation()
