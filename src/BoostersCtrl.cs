@@ -79,15 +79,15 @@ public class BoostersCtrl {
 		for (int i = 0; i < data.buildingsIndustry.Length; i++) {
 			string name = data.buildingsIndustry[i].name.ToString();
 
-			BuildingIndustrySO b = data.GetIndustryBuildingSOByName(name);
-			string branch = b.branch.ToString();
+			BuildingIndustrySO industrySO = data.GetIndustryBuildingSOByName(name);
+			string branch = industrySO.branch.ToString();
 
 			int productionBuildingId = data.GetProductionBuildingIdByName(branch);
 
 
 			// Each industry building adds its boost to the production building of its branch;
 			// several can add to the same one.
-			float boost = GameCtrl.instance.GetTimeBoostByServices(b, data.buildingsIndustry[i]);
+			float boost = GameCtrl.instance.GetTimeBoostByServices(industrySO, data.buildingsIndustry[i]);
 
 			timeBoosters[productionBuildingId] += boost;
 		}

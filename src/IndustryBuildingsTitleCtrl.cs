@@ -239,10 +239,9 @@ public class IndustryBuildingsTitleCtrl : MonoBehaviour
             if (i < allNeeds.needs.Count)
             {
 
-                GoodSO so = data.GetGoodByName(allNeeds.needs[i].name.ToString());
-                int temp_count = allNeeds.needs[i].count;
+                GoodSO good = data.GetGoodByName(allNeeds.needs[i].name.ToString());
 
-                need.Init(so, temp_count);
+                need.Init(good, allNeeds.needs[i].count);
 
                 need.gameObject.SetActive(true);
 

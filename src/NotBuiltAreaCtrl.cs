@@ -271,7 +271,7 @@ public class NotBuiltAreaCtrl : MonoBehaviour
             {
                 { "Type", "Production" },
                 { "BuildingID", id },
-                { "Level", 1 },
+                { "Level", level },
             });
             TimerCtrl.instance.SetTimeForNewProductionBuilding(id, buildingSO.buildTime);
 

@@ -41,7 +41,7 @@ public class NotEnoughMoneyPanel : MonoBehaviour {
 		
 	}
 
-    void Method1(System.Action getMethod) {
+    void InvokeMethod(System.Action getMethod) {
         getMethod.Invoke();
     }
 

@@ -108,7 +108,7 @@ public class PanelUnlockedBuildings : MonoBehaviour
         {
             if (k < rewardedBuildings.Count)
             {
-                rewardList[k].Populate(rewardedBuildings[k].sprite, rewardedBuildings[k].name.ToString(), rewardedBuildings[k].buildingType);
+                rewardList[k].Populate(rewardedBuildings[k].sprite, rewardedBuildings[k].name, rewardedBuildings[k].buildingType);
                 rewardList[k].Show();
             }
             else

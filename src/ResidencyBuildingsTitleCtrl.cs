@@ -227,10 +227,9 @@ public class ResidencyBuildingsTitleCtrl : MonoBehaviour
             // Rows past the number of needs are hidden, so at most needs.Count goods are shown.
             if (i < _allNeeds.needs.Count)
             {
-                GoodSO so = data.GetGoodByName(_allNeeds.needs[i].name.ToString());
-                int temp_count = _allNeeds.needs[i].count;
+                GoodSO good = data.GetGoodByName(_allNeeds.needs[i].name.ToString());
 
-                need.Init(so, temp_count);
+                need.Init(good, _allNeeds.needs[i].count);
 
                 need.gameObject.SetActive(true);
             }

@@ -602,7 +602,7 @@ public class SlotCtrl : MonoBehaviour
 	/// Rebuilds the slot from saved building data; triggers stay off until EnableTriggerCoroutine
 	/// runs.
 	/// </summary>
-	public void SetStatus(int i)
+	public void SetStatus(int status)
 	{
 		if (triggersEnabledCoroutine != null)
 		{
@@ -613,11 +613,11 @@ public class SlotCtrl : MonoBehaviour
 		SetData();
 		InitFirst();
 
-		buttonStatus = i;
+		buttonStatus = status;
 		building = ScriptableObjects.instance.buildingsProduction[GameCtrl.instance.selectedTop];
 
 		// occupied
-		if (i == 1)
+		if (status == 1)
 		{
 			bottomSlots = data.buildingsProduction[GameCtrl.instance.selectedTop].bottomSlots;
 
@@ -639,14 +639,14 @@ public class SlotCtrl : MonoBehaviour
 			triggersEnabledCoroutine = StartCoroutine(EnableTriggerCoroutine());
 		}
 		// available
-		else if (i == 2)
+		else if (status == 2)
 		{
 			bottomSlots = data.buildingsProduction[GameCtrl.instance.selectedTop].bottomSlots;
 			PopulateWithPlus();
 			gameObject.SetActive(true);
 		}
 		// disabled
-		else if (i == 3)
+		else if (status == 3)
 		{
 			gameObject.SetActive(false);
 		}

@@ -197,11 +197,11 @@ public class SlotsAreaCtrl : MonoBehaviour {
 		// Extends the saved list up to slotCost.Length; a slot with cost 0 is unlocked, and any
 		// other keeps the default lock state.
 		for (int i = bottomSlots.Count; i < building.slotCost.Length; i++){
-			BottomSlotsStatus s = new BottomSlotsStatus();
+			BottomSlotsStatus slotStatus = new BottomSlotsStatus();
 			if (building.slotCost[i] == 0){
-				s.locked = false;
+				slotStatus.locked = false;
 			}
-			bottomSlots.Add(s);
+			bottomSlots.Add(slotStatus);
 		}
 		
 		// Only the first locked slot gets FIRSTNOTFREE; later locked slots and any UI slots past

@@ -27,6 +27,6 @@ public class TitleAreaCtrl : MonoBehaviour
     public void Populate(string _name)
     {
         gameObject.SetActive(true);
-        txt_title.text = GF.instance.AddSpaces(_name.ToString());
+        txt_title.text = GF.instance.AddSpaces(_name);
     }
 }
