@@ -280,19 +280,19 @@ public class ServicesBuildingCtrl : MonoBehaviour
         if (GameCtrl.instance.ArePanelsOpen())
             return;
         SoundsCtrl.instance.PlayButtonSound();
-        bool bcanBuild = false;
+        bool canBuild = false;
         if (buildingSO.costMoney != 0)
         {
             if (data.money - buildingPrice >= 0)
-                bcanBuild = true;
+                canBuild = true;
         }
         else
         {
             if (data.crystals - buildingPrice >= 0)
-                bcanBuild = true;
+                canBuild = true;
         }
 
-        if (bcanBuild)
+        if (canBuild)
         {
             if (buildingSO.costMoney != 0)
             {
@@ -361,19 +361,19 @@ public class ServicesBuildingCtrl : MonoBehaviour
         if (GameCtrl.instance.ArePanelsOpen())
             return;
         SoundsCtrl.instance.PlayButtonSound();
-        bool bcanBuild = false;
+        bool canBuild = false;
         if (buildingSO.costMoney != 0)
         {
             if (data.money - buildingPrice >= 0)
-                bcanBuild = true;
+                canBuild = true;
         }
         else
         {
             if (data.crystals - buildingPrice >= 0)
-                bcanBuild = true;
+                canBuild = true;
         }
 
-        if (bcanBuild)
+        if (canBuild)
         {
             if (buildingSO.costMoney != 0)
             {
@@ -793,9 +793,9 @@ public class ServicesBuildingCtrl : MonoBehaviour
     {
         image.sprite = buildingSO.sprite;
         float fraction;
-        float mLevel = dataBuilding.level;
-        float end = Mathf.FloorToInt(mLevel) + 1;
-        float start = Mathf.FloorToInt(mLevel);
+        float level = dataBuilding.level;
+        float end = Mathf.FloorToInt(level) + 1;
+        float start = Mathf.FloorToInt(level);
          // For start 10 the string is "0.10", that is 0.1, which is why IsAtEndOfLevel checks
          // 10.1, 20.2 and 30.3 outright.
          float.TryParse("0." + start, NumberStyles.Float, CultureInfo.InvariantCulture, out fraction);
@@ -803,7 +803,7 @@ public class ServicesBuildingCtrl : MonoBehaviour
         
         slider.minValue = start;
         slider.maxValue = sEnd;
-        slider.value = mLevel;
+        slider.value = level;
 
         txt_lvl_start.text = "Lvl " + start;
         txt_lvl_end.text = "Lvl " + end;
@@ -826,16 +826,16 @@ public class ServicesBuildingCtrl : MonoBehaviour
     {
         image.sprite = buildingSO.sprite;
         float fraction;
-        float mLevel = dataBuilding.level;
-        float end = Mathf.FloorToInt(mLevel);
-        float start = Mathf.FloorToInt(mLevel);
+        float level = dataBuilding.level;
+        float end = Mathf.FloorToInt(level);
+        float start = Mathf.FloorToInt(level);
 
         float.TryParse("0." + start, NumberStyles.Float, CultureInfo.InvariantCulture, out fraction);
         float sEnd = start + fraction;
 
         slider.minValue = start;
         slider.maxValue = sEnd;
-        slider.value = mLevel;
+        slider.value = level;
 
         txt_lvl_start.text = "Lvl " + start;
         txt_lvl_end.text = "Lvl " + end;
@@ -868,10 +868,10 @@ public class ServicesBuildingCtrl : MonoBehaviour
         {
             if (dataBuilding.needs.needs.Count == 0)
             {  
-                Vector2Int mMinMaxStars = MinMaxStars();
+                Vector2Int minMaxStars = MinMaxStars();
                 // The star target is random in [x, y) of MinMaxStars, the multiplier random
                 // between the SO limits.
-                dataBuilding.needs = GameCtrl.instance.GetAllQuestsByStars(0, Random.Range(mMinMaxStars.x, mMinMaxStars.y), Random.Range(buildingSO.multiply_min, buildingSO.multiply_max), GameCtrl.instance.allUnlockedGoods, "money");
+                dataBuilding.needs = GameCtrl.instance.GetAllQuestsByStars(0, Random.Range(minMaxStars.x, minMaxStars.y), Random.Range(buildingSO.multiply_min, buildingSO.multiply_max), GameCtrl.instance.allUnlockedGoods, "money");
             }
 
             if (dataBuilding.needs.needs.Count != 0)
@@ -897,11 +897,11 @@ public class ServicesBuildingCtrl : MonoBehaviour
     {
         // The lower bound is the player's star level, at least 5, and the upper bound is three
         // times that: level 2 gives 5..15.
-        var mLevel = data.GetLevelByStars().level;
+        var level = data.GetLevelByStars().level;
         //we calculate initiative 1st from number of stars
 
         Vector2Int returnValue = default(Vector2Int);
-        returnValue.x = mLevel;
+        returnValue.x = level;
         if (returnValue.x < 5)
             returnValue.x = 5;
         returnValue.y = returnValue.x * 3;
@@ -914,21 +914,21 @@ public class ServicesBuildingCtrl : MonoBehaviour
     /// </summary>
     bool IsAtEndOfLevel()
     {
-        float mLevel = dataBuilding.level;
-        if (mLevel == 10.1f
-            || mLevel == 20.2f||
-            mLevel == 30.3f)
+        float level = dataBuilding.level;
+        if (level == 10.1f
+            || level == 20.2f||
+            level == 30.3f)
         {
             return true;
         }
         
-        float wholePart = Mathf.FloorToInt(mLevel);
+        float wholePart = Mathf.FloorToInt(level);
         float fraction = -1;
         // The level is written with '.' for decimals; with no fraction the part stays -1 and never
         // matches.
-        if (mLevel.ToString(CultureInfo.InvariantCulture).Split('.').Length > 1)
+        if (level.ToString(CultureInfo.InvariantCulture).Split('.').Length > 1)
         {
-            float.TryParse(mLevel.ToString(CultureInfo.InvariantCulture).Split('.')[1], out fraction);
+            float.TryParse(level.ToString(CultureInfo.InvariantCulture).Split('.')[1], out fraction);
         }
         return Mathf.Approximately(wholePart, fraction);
     }
