@@ -133,9 +133,8 @@ public class LandmarkAirportBuildingsBottomBarCtrl : MonoBehaviour
             {
 
                 GoodSO so = data.GetGoodByName(allNeeds.needs[i].name.ToString());
-                int temp_count = allNeeds.needs[i].count;
 
-                need.Init(so, temp_count);
+                need.Init(so, allNeeds.needs[i].count);
 
                 need.gameObject.SetActive(true);
 

@@ -178,9 +178,8 @@ public class LandmarkBusinessCenterCtrl : MonoBehaviour
             // SetSliderMinAndMax. For example, with buildTime 600 and 150 left, it shows 450.
             slider_time.value = buildingSO.buildTime - time;
 
-            float rest = time;
             // An exact zero check. This relies on the timer reporting exactly 0 when it finishes.
-            if (rest == 0f)
+            if (time == 0f)
             {
 
                 BuildingComplete();
@@ -302,9 +301,7 @@ public class LandmarkBusinessCenterCtrl : MonoBehaviour
 
     float GetTimeLeft()
     {
-        float timeLeft;
-        timeLeft = dataBuilding.timeLeft;
-        return timeLeft;
+        return dataBuilding.timeLeft;
     }
 
     public void UpgradeClicked()
@@ -539,14 +536,12 @@ public class LandmarkBusinessCenterCtrl : MonoBehaviour
     /// </summary>
     float GetProductionTimers(int revealedLevel)
     {
-        float amount=buildingSO.productionTimers * revealedLevel;
-        return amount;
+        return buildingSO.productionTimers * revealedLevel;
     }
 
     float GetTaxBoost(int revealedLevel)  
     {
-        float amount=buildingSO.taxBoost * revealedLevel;
-        return amount;
+        return buildingSO.taxBoost * revealedLevel;
     }
 
 

@@ -160,9 +160,8 @@ public class LandmarkCityHallCtrl : MonoBehaviour
 
             slider_time.value = buildingSO.buildTime - time;
 
-            float rest = time;
           
-            if (rest == 0f)
+            if (time == 0f)
             {               
                 BuildingComplete();
                 // Advances the speed-up tutorial step once the timer completes naturally.
@@ -287,9 +286,7 @@ public class LandmarkCityHallCtrl : MonoBehaviour
 
     float GetTimeLeft()
     {
-        float timeLeft;
-        timeLeft = dataBuilding.timeLeft;
-        return timeLeft;
+        return dataBuilding.timeLeft;
     }
     /// <summary>
     /// Needs no goods or passports check, so the build starts immediately.
