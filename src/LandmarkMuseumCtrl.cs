@@ -246,7 +246,7 @@ public class LandmarkMuseumCtrl : MonoBehaviour
 		if ((data.crystals - cost) >= 0)
 		{
 			data.UpdateCrystals(-cost);
-			AnalyticsCtrl.instance.CustomEventDiamondsSpent("DiamondsSpent", "AddLandmarksBonusTime", (int)cost);
+			AnalyticsCtrl.instance.CustomEventDiamondsSpent("DiamondsSpent", "AddLandmarksBonusTime", cost);
 			// Adds the remaining time as bonus so the timer reaches zero; the fraction is dropped
 			// by the int cast.
 			TimerCtrl.instance.AddLandmarksBonusTime(id, (int)time);

@@ -62,9 +62,9 @@ public class LandmarksTopBarCtrl : MonoBehaviour
 	/// </summary>
 	public void CenterOnItem(RectTransform target)
 	{
-		Vector3 rhs = GetWorldPointInWidget(mScrollTransform, GetWidgetWorldPoint(target));
-		Vector3 lhs = GetWorldPointInWidget(mScrollTransform, GetWidgetWorldPoint(maskTransform));
-		difference = lhs - rhs;//between
+		Vector3 targetPoint = GetWorldPointInWidget(mScrollTransform, GetWidgetWorldPoint(target));
+		Vector3 maskPoint = GetWorldPointInWidget(mScrollTransform, GetWidgetWorldPoint(maskTransform));
+		difference = maskPoint - targetPoint;//between
 
 		difference.z = 0f;
 		if (!mScrollRect.horizontal)
@@ -77,8 +77,8 @@ public class LandmarksTopBarCtrl : MonoBehaviour
 		}
 		// Turns the pixel offset into a normalized delta over the scrollable range, content minus
 		// viewport. For example, an offset of 240 with content 2000 and viewport 800 gives 0.2.
-		Vector2 c = new Vector2(difference.x / (mContent.rect.size.x - mScrollTransform.rect.size.x), difference.y / (mContent.rect.size.y - mScrollTransform.rect.size.y));
-		newNormalizedPosition = mScrollRect.normalizedPosition - c;
+		Vector2 normalizedDifference = new Vector2(difference.x / (mContent.rect.size.x - mScrollTransform.rect.size.x), difference.y / (mContent.rect.size.y - mScrollTransform.rect.size.y));
+		newNormalizedPosition = mScrollRect.normalizedPosition - normalizedDifference;
 
 		// Unrestricted scrolling may go past the ends. Other movement types are kept within 0 to
 		// 1.
@@ -129,7 +129,7 @@ public class LandmarksTopBarCtrl : MonoBehaviour
         // Moves from the pivot to the rect centre. For example, pivot x 0 and width 200 shifts by
         // +100.
         Vector3 v = new Vector3((0.5f - target.pivot.x) * target.rect.size.x, (0.5f - target.pivot.y) * target.rect.size.y, 0f);
-        return target.parent.TransformPoint((Vector3)(target.localPosition + v));
+        return target.parent.TransformPoint(target.localPosition + v);
     }
 
     Vector3 GetWorldPointInWidget(RectTransform target, Vector3 worldPoint)
