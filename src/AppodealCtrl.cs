@@ -41,7 +41,7 @@ public class AppodealCtrl : MonoBehaviour, IRewardedVideoAdListener, IInterstiti
 	public void Init() {
 
 		// disable ads if gdpr returned significant no
-		bool gdprAßccepted = false;
+		bool gdprAccepted = false;
 
 		// gdpr not yet considered && show permission dialog for real.
 		if (GameCtrl.instance.data.gdprChoice == Settings.GDPRChoices.NOT_SELECTED) {
@@ -49,10 +49,10 @@ public class AppodealCtrl : MonoBehaviour, IRewardedVideoAdListener, IInterstiti
 			return;
 		}
 		else if (GameCtrl.instance.data.gdprChoice == Settings.GDPRChoices.NO) {
-			gdprAßccepted = false;
+			gdprAccepted = false;
 		}
 		else if (GameCtrl.instance.data.gdprChoice == Settings.GDPRChoices.YES) {
-			gdprAßccepted = true;
+			gdprAccepted = true;
 		}
 
 
@@ -71,7 +71,7 @@ public class AppodealCtrl : MonoBehaviour, IRewardedVideoAdListener, IInterstiti
 		Appodeal.setTabletBanners(true);
 
 		// The consent flag goes to the SDK, so NO still initialises ads.
-		Appodeal.initialize(appKey, Appodeal.REWARDED_VIDEO | Appodeal.INTERSTITIAL | Appodeal.BANNER, gdprAßccepted);
+		Appodeal.initialize(appKey, Appodeal.REWARDED_VIDEO | Appodeal.INTERSTITIAL | Appodeal.BANNER, gdprAccepted);
 
 
 		isInitialized = true;

@@ -103,9 +103,9 @@ public class ShopResourcesPanelCtrl : MonoBehaviour
 
 		items = new List<ShopItemResourcesCtrl>();
 		// Tiles come from the direct children of itemsGO in sibling order.
-		foreach (Transform itemA in itemsGO.transform)
+		foreach (Transform child in itemsGO.transform)
 		{
-			item = itemA.gameObject.GetComponent<ShopItemResourcesCtrl>();
+			item = child.gameObject.GetComponent<ShopItemResourcesCtrl>();
 			items.Add(item);
 		}
 	}

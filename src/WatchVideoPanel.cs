@@ -17,7 +17,7 @@ public class WatchVideoPanel : MonoBehaviour
     public Button btnWatchVideo;
 
     DataCtrl data;
-    int money;
+    int amount;
     string type;
     void Awake()
     {
@@ -60,7 +60,7 @@ public class WatchVideoPanel : MonoBehaviour
         // Type and amount are copied when the panel opens, so the amount granted later is the
         // amount shown.
         type = data.videoReward.type;
-        money = data.videoReward.value;
+        amount = data.videoReward.value;
         GameCtrl.instance.watchVideoPanelVisible = true;
         gameObject.SetActive(true);
         Populate();
@@ -69,7 +69,7 @@ public class WatchVideoPanel : MonoBehaviour
     }
     void Populate()
     {
-        txt_reward.text = money.ToString("n0");
+        txt_reward.text = amount.ToString("n0");
 
         if (type == "money")
         {
@@ -105,12 +105,12 @@ public class WatchVideoPanel : MonoBehaviour
     {
         if (type == "money")
         {
-            data.UpdateMoney(money);
+            data.UpdateMoney(amount);
             GameCtrl.instance.ShowMoneyCollectedAnimation(gameObject.transform.position);
         }
         else if (type == "passports")
         {
-            data.UpdatePassports(money);
+            data.UpdatePassports(amount);
             GameCtrl.instance.ShowPassportsCollectedAnimation(gameObject.transform.position);
         }
     }
