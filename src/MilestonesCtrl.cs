@@ -1126,8 +1126,7 @@ public class MilestonesCtrl : MonoBehaviour {
     int GetRandomIdForStorageCapacity() {
         // The int overload of Random.Range excludes the upper bound. It returns 70, 71 or 72, each
         // equally likely, which matches the ids of the fixed steps.
-        int rnd = Random.Range(70, 73);
-        return rnd;
+        return Random.Range(70, 73);
     }
     /// <summary>
     /// Keeps data pointing at the object GameCtrl currently holds.

@@ -50,7 +50,7 @@ public class StarToStorageCtrl : MonoBehaviour {
 	}
 	
 	private void MoveToFinalPosition(){
-		transform.DOMove(targetFinalPosition, time).SetDelay(0.1f).SetEase(ease2).OnComplete(ScaleDown);;
+		transform.DOMove(targetFinalPosition, time).SetDelay(0.1f).SetEase(ease2).OnComplete(ScaleDown);
 	}
 
 	private void ScaleDown(){
