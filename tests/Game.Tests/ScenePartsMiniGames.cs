@@ -36,13 +36,13 @@ public static partial class SceneParts
         _wheel.minSpinTime = 0;
     }
 
-    /// <summary>The basketball camera (scene 2): the camera CameraFollow sits on (GameManager.cs.cs:149).</summary>
+    /// <summary>The basketball camera (scene 2): the camera CameraFollow sits on (GameManager.cs:149).</summary>
     public static void BasketballCamera()
     {
         Player.FindObject(typeof(CameraFollow)).gameObject.AddComponent<Camera>();
     }
 
-    /// <summary>The basket prefab's prize sprite: the SpriteRenderer on its Star (BasketController.cs.cs:22-26).</summary>
+    /// <summary>The basket prefab's prize sprite: the SpriteRenderer on its Star (BasketController.cs:22-26).</summary>
     public static void BasketStarSprite()
     {
         ((BasketPoolManager)Player.FindObject(typeof(BasketPoolManager))).basketPrefab.Star.AddComponent<SpriteRenderer>();
