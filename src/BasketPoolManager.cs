@@ -10,7 +10,7 @@ using static Settings;
 /// </summary>
 public class BasketPoolManager : MonoBehaviour
 {
-    public static BasketPoolManager Instace { get; private set; }
+    public static BasketPoolManager Instance { get; private set; }
 
     [SerializeField] public BasketController basketPrefab;
     [SerializeField] public CameraFollow cameraFollow;
@@ -23,9 +23,9 @@ public class BasketPoolManager : MonoBehaviour
 
     void Awake()
     {
-        if (Instace == null)
+        if (Instance == null)
         {
-            Instace = this;
+            Instance = this;
         }
     }
 

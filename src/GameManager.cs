@@ -34,7 +34,7 @@ public class GameManager : MonoBehaviour
         isStart = true;
         this.timeLeft = gameTimer;
         // Reset all pools
-        BasketPoolManager.Instace.ResetValues();
+        BasketPoolManager.Instance.ResetValues();
         // Put initial position on ball
         ballController.Play();
         // Put initial position on camera
