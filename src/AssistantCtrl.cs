@@ -91,9 +91,9 @@ public class AssistantCtrl : MonoBehaviour {
 
 	void OnMouseDrag() {
 		Vector3 curPosition = new Vector3(Input.mousePosition.x - positionX, Input.mousePosition.y - positionY, distance.z);
-		Vector3 curTransform = Camera.main.ScreenToWorldPoint(curPosition);
+		Vector3 curWorldPosition = Camera.main.ScreenToWorldPoint(curPosition);
 
-		transform.position = curTransform;
+		transform.position = curWorldPosition;
 
 		// The x and y minimums are shifted by the assistant's size, which assumes its pivot is at
 		// the top right corner.

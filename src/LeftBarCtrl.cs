@@ -184,16 +184,16 @@ public class LeftBarCtrl : MonoBehaviour
 
         for (int j = 0; j < buttons.Count; j++)
         {
-            TMP_Text text1 = buttons [j].transform.Find ("text").gameObject.GetComponent <TMP_Text> ();
+            TMP_Text buttonText = buttons [j].transform.Find ("text").gameObject.GetComponent <TMP_Text> ();
             if (i != j)
             {
-                text1.color = GF.HexToColor (MenuTextColor.color_normal);
+                buttonText.color = GF.HexToColor (MenuTextColor.color_normal);
                 buttons [j].transform.Find ("image").gameObject.GetComponent <RectTransform> ().SetSizeWithCurrentAnchors (RectTransform.Axis.Horizontal, imgWidth);
                 buttons [j].transform.Find ("image").gameObject.GetComponent <RectTransform> ().SetSizeWithCurrentAnchors (RectTransform.Axis.Vertical, imgHeight);
             }
             else 
             {
-                text1.color = GF.HexToColor (MenuTextColor.color_highlighted);
+                buttonText.color = GF.HexToColor (MenuTextColor.color_highlighted);
                 buttons [j].transform.Find ("image").gameObject.GetComponent <RectTransform> ().SetSizeWithCurrentAnchors (RectTransform.Axis.Horizontal, imgWidth);
                 // The selected button's image is 20 taller: 180x160 instead of 180x140.
                 buttons [j].transform.Find ("image").gameObject.GetComponent <RectTransform> ().SetSizeWithCurrentAnchors (RectTransform.Axis.Vertical, imgHeight + 20);

@@ -132,9 +132,9 @@ public class SoundsCtrl : MonoBehaviour {
 		}
 	}
 
-	private IEnumerator PlayOneShotCoroutine(AudioSource audioSource, AudioClip audioClip){
+	private IEnumerator PlayOneShotCoroutine(AudioSource _audioSource, AudioClip _audioClip){
 		yield return new WaitForEndOfFrame();
-		audioSource.PlayOneShot(audioClip);
+		_audioSource.PlayOneShot(_audioClip);
 	}
 
 	

@@ -64,9 +64,9 @@ public class TopBarCtrl : MonoBehaviour
 	/// </summary>
 	public void CenterOnItem (RectTransform target)
 	{
-		Vector3 viewWorldPos = GetWorldPointInWidget(mScrollTransform, GetWidgetWorldPoint(target));
+		Vector3 itemPos = GetWorldPointInWidget(mScrollTransform, GetWidgetWorldPoint(target));
 		Vector3 centerPos = GetWorldPointInWidget(mScrollTransform, GetWidgetWorldPoint(maskTransform));
-		difference = (centerPos - viewWorldPos);
+		difference = (centerPos - itemPos);
 		
 		difference.z = 0f;
 
@@ -126,8 +126,8 @@ public class TopBarCtrl : MonoBehaviour
 	{
 		// Shifts from the pivot to the rect centre. For example, pivot (0,1) and size 100x50 give
 		// an offset of (50,-25).
-		Vector3 worldPosOffset = new Vector3((0.5f - target.pivot.x) * target.rect.size.x, (0.5f - target.pivot.y) * target.rect.size.y, 0f);
-		Vector3 localPos = target.localPosition + worldPosOffset;
+		Vector3 centerOffset = new Vector3((0.5f - target.pivot.x) * target.rect.size.x, (0.5f - target.pivot.y) * target.rect.size.y, 0f);
+		Vector3 localPos = target.localPosition + centerOffset;
 		// The offset is in parent-local units, so the point goes to world space through the
 		// parent.
 		return target.parent.TransformPoint(localPos);
